@@ -36,7 +36,7 @@ public class InAppUI : MonoBehaviour
         {
             txt_LikeBrutal.text = "CLAIMED";
         }
-        if (PlayerPrefs.GetInt(PlayerPrefsManager.InApp.LikeSolverio) == 1)
+        if (PlayerPrefs.GetInt(PlayerPrefsManager.InApp.LikeSpacewave) == 1)
         {
             txt_LikeSolverio.text = "CLAIMED";
         }
@@ -83,12 +83,12 @@ public class InAppUI : MonoBehaviour
 
 
 
-        if (PlayerPrefs.GetInt(PlayerPrefsManager.InApp.LikeSolverio)==1)
+        if (PlayerPrefs.GetInt(PlayerPrefsManager.InApp.LikeSpacewave)==1)
         {
             return;
         }
         // A one-time reward of 5000 coins, marked claimed before it is added.
-        PlayerPrefs.SetInt(PlayerPrefsManager.InApp.LikeSolverio, 1);
+        PlayerPrefs.SetInt(PlayerPrefsManager.InApp.LikeSpacewave, 1);
         PlayerPrefsManager.AddInt(PlayerPrefsManager.Coins, 5000);
     }
 

@@ -1,0 +1,170 @@
+// The start: declares the project settings, registers the scenes, loads MainMenu and runs the frame loop,
+// taking a player's input as typed commands (one a line, from standard input).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public const float FrameTime = 1f / 60f;
+    static TextWriter output = Console.Out;
+
+    public static void Main(string[] args)
+    {
+        Boot(null);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (!Execute(line))
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Starts the game afresh with its saved data in dataPath (null: the default folder).
+    /// </summary>
+    public static void Boot(string dataPath)
+    {
+        Engine.Reset(dataPath);
+        Engine.DeclareTag("Player");
+        Engine.DeclareTag("Enemy");
+        Engine.DeclareTag("MainCamera");
+        Engine.DeclareLayer(8, "Player");
+        Engine.DeclareLayer(9, "Enemy");
+        Engine.DeclareSortingLayer("Bullet");
+        Engine.DeclareSortingLayer("Top");
+        Engine.RewardedZones.Add(MyFuse.AndroidRewarded);
+        Engine.RewardedZones.Add(MyFuse.iOSRewarded);
+        Scenes.Register();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+        Engine.Step(FrameTime);
+    }
+
+    /// <summary>
+    /// Runs one command; false when the player quits. An input command is followed by one frame.
+    /// </summary>
+    public static bool Execute(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
+            return true;
+        try
+        {
+            switch (words[0])
+            {
+                case "quit":
+                    return false;
+                case "wait":
+                    int frames = (int)Math.Round(Number(words[1]) * 60);
+                    for (int i = 0; i < frames; i++)
+                        Engine.Step(FrameTime);
+                    return true;
+                case "show":
+                    output.Write(Show());
+                    return true;
+                case "click":
+                    Click(words[1]);
+                    break;
+                case "slide":
+                    Find(words[1]).GetComponent<Slider>().value = Number(words[2]);
+                    break;
+                case "drag":
+                    Drag(words[1], new Vector2(Number(words[2]), Number(words[3])));
+                    break;
+                case "touch":
+                    Engine.Touch(int.Parse(words[1]), new Vector2(Number(words[2]), Number(words[3])));
+                    break;
+                case "untouch":
+                    Engine.Untouch(int.Parse(words[1]));
+                    break;
+                default:
+                    output.WriteLine("unknown command: " + words[0]);
+                    return true;
+            }
+        }
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+        {
+            output.WriteLine("bad command: " + line);
+            return true;
+        }
+        Engine.Step(FrameTime);
+        return true;
+    }
+
+    static float Number(string word)
+    {
+        return float.Parse(word, CultureInfo.InvariantCulture);
+    }
+
+    static GameObject Find(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (!go)
+            throw new ArgumentException("no active object at " + path);
+        return go;
+    }
+
+    static void Click(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        Button button = go ? go.GetComponent<Button>() : null;
+        if (button && button.enabled && button.interactable)
+            button.onClick.Invoke();
+        else
+            output.WriteLine(path + " can't be clicked");
+    }
+
+    static void Drag(string path, Vector2 to)
+    {
+        GameObject go = Find(path);
+        PointerEventData data = new PointerEventData(null) { position = to };
+        foreach (IBeginDragHandler h in go.GetComponents<IBeginDragHandler>())
+            h.OnBeginDrag(data);
+        Engine.SetPointer(to);
+        foreach (IDragHandler h in go.GetComponents<IDragHandler>())
+            h.OnDrag(data);
+        foreach (IEndDragHandler h in go.GetComponents<IEndDragHandler>())
+            h.OnEndDrag(data);
+    }
+
+    /// <summary>
+    /// What the screen shows: the loaded scenes, the active texts, buttons, sliders and filled images,
+    /// and each active sprite with its position.
+    /// </summary>
+    public static string Show()
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine("scenes: " + string.Join(", ", Engine.LoadedScenes));
+        foreach (GameObject go in Engine.LiveObjects())
+        {
+            if (!go.activeInHierarchy)
+                continue;
+            string path = Path(go.transform);
+            Text text = go.GetComponent<Text>();
+            if (text && text.enabled)
+                sb.AppendLine(path + ": " + text.text.Replace("\n", " | "));
+            Button button = go.GetComponent<Button>();
+            if (button)
+                sb.AppendLine(path + (button.interactable ? " [button]" : " [button, off]"));
+            Slider slider = go.GetComponent<Slider>();
+            if (slider)
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} [slider {1} of {2}..{3}]", path, slider.value, slider.minValue, slider.maxValue));
+            Image image = go.GetComponent<Image>();
+            if (image && image.type == Image.Type.Filled)
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} fill={1:0.##}", path, image.fillAmount));
+            SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+            if (sprite && sprite.enabled && sprite.sprite)
+                sb.AppendLine(path + " sprite at " + go.transform.position);
+        }
+        return sb.ToString();
+    }
+
+    public static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+}

@@ -1,0 +1,344 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing, UnityEngine.Purchasing.Security): a store that lists the
+// configured products and takes no payment, and a receipt validator that checks receipts against store keys.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine.Purchasing
+{
+    public enum ProductType
+    {
+        Consumable
+    }
+
+    public enum PurchaseProcessingResult
+    {
+        Complete
+    }
+
+    public enum PurchaseFailureReason
+    {
+        PaymentDeclined
+    }
+
+    public enum InitializationFailureReason
+    {
+        PurchasingUnavailable
+    }
+
+    public interface IStoreListener
+    {
+        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+        void OnInitializeFailed(InitializationFailureReason error);
+        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args);
+        void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
+    }
+
+    public interface IStoreController
+    {
+        ProductCollection products { get; }
+
+        void InitiatePurchase(Product product);
+    }
+
+    public interface IExtensionProvider
+    {
+    }
+
+    public static class AppleAppStore
+    {
+        public const string Name = "AppleAppStore";
+    }
+
+    public static class GooglePlay
+    {
+        public const string Name = "GooglePlay";
+    }
+
+    public sealed class StandardPurchasingModule
+    {
+        private static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
+
+        private StandardPurchasingModule()
+        {
+        }
+
+        public static StandardPurchasingModule Instance()
+        {
+            return instance;
+        }
+    }
+
+    // Store-specific product ids, keyed by store name.
+    public sealed class IDs : IEnumerable<KeyValuePair<string, string>>
+    {
+        private readonly Dictionary<string, string> idByStore = new Dictionary<string, string>();
+
+        public void Add(string id, params string[] stores)
+        {
+            foreach (string store in stores)
+            {
+                idByStore[store] = id;
+            }
+        }
+
+        internal string IdFor(string store, string fallback)
+        {
+            string id;
+            return idByStore.TryGetValue(store, out id) ? id : fallback;
+        }
+
+        public IEnumerator<KeyValuePair<string, string>> GetEnumerator()
+        {
+            return idByStore.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    public sealed class ConfigurationBuilder
+    {
+        internal readonly List<ProductDefinition> definitions = new List<ProductDefinition>();
+
+        private ConfigurationBuilder()
+        {
+        }
+
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        // The stand-in store sells every product type alike.
+        public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
+        {
+            // The game runs as an Android build, so the device's store is Google Play.
+            string storeSpecificId = storeIDs == null ? id : storeIDs.IdFor(GooglePlay.Name, id);
+            definitions.Add(new ProductDefinition(id, storeSpecificId));
+            return this;
+        }
+    }
+
+    public sealed class ProductDefinition
+    {
+        internal ProductDefinition(string id, string storeSpecificId)
+        {
+            this.id = id;
+            this.storeSpecificId = storeSpecificId;
+        }
+
+        public string id { get; private set; }
+        public string storeSpecificId { get; private set; }
+    }
+
+    public sealed class Product
+    {
+        internal Product(ProductDefinition definition)
+        {
+            this.definition = definition;
+        }
+
+        public ProductDefinition definition { get; private set; }
+
+        public bool availableToPurchase
+        {
+            get { return true; }
+        }
+
+        // Only a store that took a payment would give a product a receipt; this one never does.
+        public string receipt { get; private set; }
+    }
+
+    public sealed class ProductCollection
+    {
+        private readonly List<Product> products;
+
+        internal ProductCollection(List<Product> products)
+        {
+            this.products = products;
+        }
+
+        public Product WithID(string id)
+        {
+            return products.Find(p => p.definition.id == id);
+        }
+    }
+
+    public sealed class PurchaseEventArgs
+    {
+        internal PurchaseEventArgs(Product purchasedProduct)
+        {
+            this.purchasedProduct = purchasedProduct;
+        }
+
+        public Product purchasedProduct { get; private set; }
+    }
+
+    public static class UnityPurchasing
+    {
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            if (listener == null)
+            {
+                throw new ArgumentNullException(nameof(listener));
+            }
+            List<Product> products = builder.definitions.ConvertAll(d => new Product(d));
+            listener.OnInitialized(new StoreController(listener, new ProductCollection(products)), new ExtensionProvider());
+        }
+    }
+
+    // No payment can be made on the stand-in device: every purchase is declined.
+    internal sealed class StoreController : IStoreController
+    {
+        private readonly IStoreListener listener;
+
+        internal StoreController(IStoreListener listener, ProductCollection products)
+        {
+            this.listener = listener;
+            this.products = products;
+        }
+
+        public ProductCollection products { get; private set; }
+
+        public void InitiatePurchase(Product product)
+        {
+            if (product == null)
+            {
+                throw new ArgumentNullException(nameof(product));
+            }
+            listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+        }
+    }
+
+    internal sealed class ExtensionProvider : IExtensionProvider
+    {
+    }
+}
+
+namespace UnityEngine.Purchasing.Security
+{
+    public class IAPSecurityException : Exception
+    {
+        public IAPSecurityException(string message) : base(message)
+        {
+        }
+    }
+
+    public interface IPurchaseReceipt
+    {
+        string productID { get; }
+        DateTime purchaseDate { get; }
+        string transactionID { get; }
+    }
+
+    // Stands in for the class IAP's obfuscator generates from the developer's Google Play key: none ships.
+    public static class GooglePlayTangle
+    {
+        public static byte[] Data()
+        {
+            return new byte[0];
+        }
+    }
+
+    // Stands in for the class IAP's obfuscator generates from Apple's root certificate: none ships.
+    public static class AppleTangle
+    {
+        public static byte[] Data()
+        {
+            return new byte[0];
+        }
+    }
+
+    internal sealed class GooglePlayReceipt : IPurchaseReceipt
+    {
+        internal GooglePlayReceipt(string productID, DateTime purchaseDate, string transactionID)
+        {
+            this.productID = productID;
+            this.purchaseDate = purchaseDate;
+            this.transactionID = transactionID;
+        }
+
+        public string productID { get; private set; }
+        public DateTime purchaseDate { get; private set; }
+        public string transactionID { get; private set; }
+    }
+
+    public sealed class CrossPlatformValidator
+    {
+        private readonly byte[] googlePublicKey;
+        private readonly byte[] appleRootCert;
+        private readonly string bundleId;
+
+        public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string bundleId)
+        {
+            this.googlePublicKey = googlePublicKey == null ? new byte[0] : (byte[])googlePublicKey.Clone();
+            this.appleRootCert = appleRootCert == null ? new byte[0] : (byte[])appleRootCert.Clone();
+            this.bundleId = bundleId;
+        }
+
+        // A Unity IAP receipt: {"Store": ..., "TransactionID": ..., "Payload": ...}. Anything that is not a
+        // receipt signed with the store's key throws IAPSecurityException.
+        public IPurchaseReceipt[] Validate(string receipt)
+        {
+            try
+            {
+                using (JsonDocument document = JsonDocument.Parse(receipt))
+                {
+                    string store = document.RootElement.GetProperty("Store").GetString();
+                    string payload = document.RootElement.GetProperty("Payload").GetString();
+                    if (store == GooglePlay.Name)
+                    {
+                        return new IPurchaseReceipt[] { ValidateGooglePlay(payload) };
+                    }
+                    if (store == AppleAppStore.Name)
+                    {
+                        throw new IAPSecurityException(appleRootCert.Length == 0
+                            ? "No Apple root certificate: the receipt cannot be checked"
+                            : "Apple receipts are not checked by this stand-in");
+                    }
+                    throw new IAPSecurityException("Unknown store: " + store);
+                }
+            }
+            catch (Exception e) when (!(e is IAPSecurityException))
+            {
+                throw new IAPSecurityException("Invalid receipt: " + e.Message);
+            }
+        }
+
+        // Payload: {"json": purchase data, "signature": base64 SHA1withRSA signature of that data}.
+        private IPurchaseReceipt ValidateGooglePlay(string payload)
+        {
+            if (googlePublicKey.Length == 0)
+            {
+                throw new IAPSecurityException("No Google Play public key: the receipt cannot be checked");
+            }
+            using (JsonDocument document = JsonDocument.Parse(payload))
+            using (RSA rsa = RSA.Create())
+            {
+                string json = document.RootElement.GetProperty("json").GetString();
+                byte[] signature = Convert.FromBase64String(document.RootElement.GetProperty("signature").GetString());
+                rsa.ImportSubjectPublicKeyInfo(googlePublicKey, out _);
+                if (!rsa.VerifyData(Encoding.UTF8.GetBytes(json), signature, HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1))
+                {
+                    throw new IAPSecurityException("Bad Google Play signature");
+                }
+                using (JsonDocument purchase = JsonDocument.Parse(json))
+                {
+                    JsonElement data = purchase.RootElement;
+                    if (data.GetProperty("packageName").GetString() != bundleId)
+                    {
+                        throw new IAPSecurityException("Receipt is for another app");
+                    }
+                    DateTime date = DateTimeOffset.FromUnixTimeMilliseconds(data.GetProperty("purchaseTime").GetInt64()).UtcDateTime;
+                    return new GooglePlayReceipt(data.GetProperty("productId").GetString(), date, data.GetProperty("orderId").GetString());
+                }
+            }
+        }
+    }
+}

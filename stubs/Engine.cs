@@ -699,9 +699,10 @@ namespace UnityEngine
             {
                 building = null;
             }
-            foreach (GameObject go in objects.ToArray())
+            // Taken before any Awake, since an Awake may move its object into another scene.
+            foreach (GameObject go in objects.FindAll(o => o.Scene == scene))
             {
-                if (go.Scene == scene && !go.IsDestroyed && go.activeInHierarchy)
+                if (!go.IsDestroyed && go.activeInHierarchy)
                 {
                     foreach (Component c in go.components.ToArray())
                     {

@@ -54,7 +54,6 @@ public class Gun : MonoBehaviour
         if(gunLevel<1)
             gunLevel=1;
 
-        damage *= gunLevel;
 
         joystickController = LevelManager.instance.joystickController;
     }

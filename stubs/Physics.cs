@@ -218,6 +218,9 @@ namespace UnityEngine
 
             foreach ((Collider2D a, Collider2D b, bool began) in events)
             {
+                // A contact whose collider an earlier callback of this step turned off is not sent.
+                if (!Touchable(a) || !Touchable(b))
+                    continue;
                 if (a.isTrigger || b.isTrigger)
                 {
                     Deliver(a, "OnTriggerEnter2D", b);
@@ -247,9 +250,14 @@ namespace UnityEngine
             };
         }
 
+        static bool Touchable(Collider2D c)
+        {
+            return c && c.enabled && c.gameObject.activeInHierarchy;
+        }
+
         static void Deliver(Collider2D self, string message, object arg)
         {
-            if (!self || !self.enabled || !self.gameObject.activeInHierarchy)
+            if (!Touchable(self))
                 return;
             Engine.SendToObject(self.gameObject, message, arg);
             Rigidbody2D body = self.attachedRigidbody;

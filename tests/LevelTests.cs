@@ -36,10 +36,7 @@ public class LevelTests : GameTest
     public void J13_a_level_starts_behind_the_loading_panel_with_the_saved_gun()
     {
         PlayerPrefs.SetInt(PlayerPrefsManager.Guns.equipedGun, 1);
-        PlayerPrefs.SetInt(PlayerPrefsManager.IntroMessage, 1);
-        PlayerPrefs.SetInt(PlayerPrefsManager.InApp.noAds, 1);
-        PlayerPrefs.SetInt(PlayerPrefsManager.LastCompletedLevel, 1);
-        Program.Boot(dataPath);
+        Returning(1);
         UnityEngine.Random.InitState(1);
         Run("click Menu/Play", "click Career/Go", "wait 0.1");
         Assert.True(GameObject.Find("Loading/Panel"));
@@ -220,10 +217,7 @@ public class LevelTests : GameTest
     [Fact]
     public void J18_a_results_door_shows_the_results_and_a_test_level_makes_no_progress()
     {
-        PlayerPrefs.SetInt(PlayerPrefsManager.IntroMessage, 1);
-        PlayerPrefs.SetInt(PlayerPrefsManager.InApp.noAds, 1);
-        PlayerPrefs.SetInt(PlayerPrefsManager.LastCompletedLevel, 3);
-        Program.Boot(dataPath);
+        Returning(3);
         Run("click Menu/Play", "click Career/TestLevel", "wait 4");
         LevelManager.instance.LevelComplete();
         Assert.Equal(3, PlayerPrefs.GetInt(PlayerPrefsManager.LastCompletedLevel));

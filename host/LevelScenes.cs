@@ -449,7 +449,9 @@ public static partial class Scenes
         fill.type = Image.Type.Filled;
         ProgressBarFilled progress = bar.AddComponent<ProgressBarFilled>();
         Set(progress, "image", fill);
-        Set(progress, "colorGrad", new Gradient());
+        Gradient grad = new Gradient();
+        grad.colorKeys = new[] { new GradientColorKey(Color.red, 0), new GradientColorKey(Color.white, 1) };
+        Set(progress, "colorGrad", grad);
         go.AddComponent<SpriteRenderer>().sprite = Blank();
         go.AddComponent<AudioSource>();
         go.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);

@@ -121,27 +121,11 @@ namespace UnityEngine
             Write();
         }
 
-        public static bool HasKey(string key)
-        {
-            return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Forget(key);
-            Write();
-        }
-
         public static void DeleteAll()
         {
             Data.Ints.Clear();
             Data.Floats.Clear();
             Data.Strings.Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
             Write();
         }
 
@@ -258,20 +242,10 @@ namespace UnityEngine
         public static int height => 1080;
     }
 
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
-    }
-
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
     // Fed by the engine between frames.
@@ -283,11 +257,6 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return (Touch[])current.Clone(); }
-        }
-
-        public static int touchCount
-        {
-            get { return current.Length; }
         }
 
         public static Vector3 mousePosition

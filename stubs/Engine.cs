@@ -164,8 +164,7 @@ namespace UnityEngine
             Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
-            Input.current = new Touch[0];
-            Input.mouse = Vector3.zero;
+            Input.ResetState();
             Physics2D.ResetState();
             Application.dataFolder = dataPath;
             PlayerPrefs.ResetState();

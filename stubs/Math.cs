@@ -18,9 +18,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0f, 0f);
         public static Vector2 one => new Vector2(1f, 1f);
         public static Vector2 up => new Vector2(0f, 1f);
-        public static Vector2 down => new Vector2(0f, -1f);
-        public static Vector2 left => new Vector2(-1f, 0f);
-        public static Vector2 right => new Vector2(1f, 0f);
 
         public float sqrMagnitude => x * x + y * y;
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
@@ -59,16 +56,6 @@ namespace UnityEngine
         {
             t = Mathf.Clamp01(t);
             return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
-        public static float Dot(Vector2 a, Vector2 b)
-        {
-            return a.x * b.x + a.y * b.y;
-        }
-
-        public static Vector2 Scale(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x * b.x, a.y * b.y);
         }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
@@ -131,11 +118,9 @@ namespace UnityEngine
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
         public static Vector3 up => new Vector3(0f, 1f, 0f);
-        public static Vector3 down => new Vector3(0f, -1f, 0f);
         public static Vector3 left => new Vector3(-1f, 0f, 0f);
         public static Vector3 right => new Vector3(1f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
-        public static Vector3 back => new Vector3(0f, 0f, -1f);
 
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
@@ -260,11 +245,6 @@ namespace UnityEngine
             return Euler(euler.x, euler.y, euler.z);
         }
 
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
-        }
-
         // The rotation whose z axis is forward and whose y axis is up made orthogonal to it.
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
         {
@@ -340,47 +320,6 @@ namespace UnityEngine
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
 
-        // Angles in degrees, each in [0, 360), for Unity's z-x-y order.
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double m02 = 2.0 * (x * z + y * w);
-                double m10 = 2.0 * (x * y + z * w);
-                double m11 = 1.0 - 2.0 * (x * x + z * z);
-                double m12 = 2.0 * (y * z - x * w);
-                double m00 = 1.0 - 2.0 * (y * y + z * z);
-                double m20 = 2.0 * (x * z - y * w);
-                double m22 = 1.0 - 2.0 * (x * x + y * y);
-                double sinX = Math.Clamp(-m12, -1.0, 1.0);
-                double ax = Math.Asin(sinX);
-                double ay, az;
-                if (Math.Abs(sinX) < 0.9999999)
-                {
-                    ay = Math.Atan2(m02, m22);
-                    az = Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    ay = Math.Atan2(-m20, m00);
-                    az = 0.0;
-                }
-                return new Vector3(ToDegrees360(ax), ToDegrees360(ay), ToDegrees360(az));
-            }
-        }
-
-        private static float ToDegrees360(double radians)
-        {
-            double d = radians * 180.0 / Math.PI + 0.0;
-            d %= 360.0;
-            if (d < 0)
-            {
-                d += 360.0;
-            }
-            float f = (float)d;
-            return f >= 360f ? 0f : f;
-        }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
@@ -433,7 +372,6 @@ namespace UnityEngine
         public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int value) => Math.Abs(value);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
@@ -455,26 +393,6 @@ namespace UnityEngine
             return length - Math.Abs(t - length);
         }
 
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-        }
-
-        // Zero counts as positive, as in Unity.
-        public static float Sign(float f)
-        {
-            return f >= 0f ? 1f : -1f;
-        }
-
-        public static int RoundToInt(float f)
-        {
-            return (int)Math.Round(f);
-        }
-
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
-        }
     }
 
     public struct Color
@@ -501,13 +419,10 @@ namespace UnityEngine
         }
 
         public static Color white => new Color(1f, 1f, 1f, 1f);
-        public static Color black => new Color(0f, 0f, 0f, 1f);
         public static Color red => new Color(1f, 0f, 0f, 1f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
 
         public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
         public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
-        public static Color operator *(Color x, Color y) => new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
         public static Color operator *(Color c, float f) => new Color(c.r * f, c.g * f, c.b * f, c.a * f);
     }
 
@@ -545,11 +460,6 @@ namespace UnityEngine
         {
             return min + (max - min) * value;
         }
-
-        internal static void ResetState()
-        {
-            rng = new System.Random();
-        }
     }
 
     public struct Rect
@@ -580,123 +490,27 @@ namespace UnityEngine
         }
     }
 
-    public struct GradientAlphaKey
-    {
-        public float alpha;
-        public float time;
-
-        public GradientAlphaKey(float alpha, float time)
-        {
-            this.alpha = alpha;
-            this.time = time;
-        }
-    }
-
     [Serializable]
     public class Gradient
     {
-        private GradientColorKey[] colorKeyList =
-        {
-            new GradientColorKey(Color.white, 0f),
-            new GradientColorKey(Color.white, 1f)
-        };
+        // A new gradient is white at every time.
+        public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
 
-        private GradientAlphaKey[] alphaKeyList =
-        {
-            new GradientAlphaKey(1f, 0f),
-            new GradientAlphaKey(1f, 1f)
-        };
-
-        public GradientColorKey[] colorKeys
-        {
-            get { return (GradientColorKey[])colorKeyList.Clone(); }
-            set { colorKeyList = SortedColorKeys(value); }
-        }
-
-        public GradientAlphaKey[] alphaKeys
-        {
-            get { return (GradientAlphaKey[])alphaKeyList.Clone(); }
-            set { alphaKeyList = SortedAlphaKeys(value); }
-        }
-
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            colorKeyList = SortedColorKeys(colorKeys);
-            alphaKeyList = SortedAlphaKeys(alphaKeys);
-        }
-
-        // Blends linearly between the keys; before the first and after the last key the end key holds.
+        // Blends linearly between the keys (sorted by time); the end keys hold outside them.
         public Color Evaluate(float time)
         {
-            Color c = Color.white;
-            int n = colorKeyList.Length;
-            if (n > 0)
+            GradientColorKey[] keys = colorKeys;
+            if (time <= keys[0].time)
+                return keys[0].color;
+            for (int i = 1; i < keys.Length; i++)
             {
-                c = colorKeyList[n - 1].color;
-                if (time <= colorKeyList[0].time)
+                if (time <= keys[i].time)
                 {
-                    c = colorKeyList[0].color;
-                }
-                else
-                {
-                    for (int i = 1; i < n; i++)
-                    {
-                        if (time <= colorKeyList[i].time)
-                        {
-                            GradientColorKey from = colorKeyList[i - 1];
-                            GradientColorKey to = colorKeyList[i];
-                            float t = Fraction(from.time, to.time, time);
-                            c = from.color + (to.color - from.color) * t;
-                            break;
-                        }
-                    }
+                    float t = (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time);
+                    return keys[i - 1].color + (keys[i].color - keys[i - 1].color) * t;
                 }
             }
-
-            float alpha = 1f;
-            int m = alphaKeyList.Length;
-            if (m > 0)
-            {
-                alpha = alphaKeyList[m - 1].alpha;
-                if (time <= alphaKeyList[0].time)
-                {
-                    alpha = alphaKeyList[0].alpha;
-                }
-                else
-                {
-                    for (int i = 1; i < m; i++)
-                    {
-                        if (time <= alphaKeyList[i].time)
-                        {
-                            GradientAlphaKey from = alphaKeyList[i - 1];
-                            GradientAlphaKey to = alphaKeyList[i];
-                            alpha = Mathf.Lerp(from.alpha, to.alpha, Fraction(from.time, to.time, time));
-                            break;
-                        }
-                    }
-                }
-            }
-
-            return new Color(c.r, c.g, c.b, alpha);
-        }
-
-        private static float Fraction(float from, float to, float time)
-        {
-            return to > from ? Mathf.Clamp01((time - from) / (to - from)) : 1f;
-        }
-
-        private static GradientColorKey[] SortedColorKeys(GradientColorKey[] keys)
-        {
-            GradientColorKey[] copy = keys == null ? new GradientColorKey[0] : (GradientColorKey[])keys.Clone();
-            Array.Sort(copy, (p, q) => p.time.CompareTo(q.time));
-            return copy;
-        }
-
-        private static GradientAlphaKey[] SortedAlphaKeys(GradientAlphaKey[] keys)
-        {
-            GradientAlphaKey[] copy = keys == null ? new GradientAlphaKey[0] : (GradientAlphaKey[])keys.Clone();
-            Array.Sort(copy, (p, q) => p.time.CompareTo(q.time));
-            return copy;
+            return keys[keys.Length - 1].color;
         }
     }
 }

@@ -56,32 +56,21 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode2D
-    {
-        Force,
-        Impulse
-    }
-
     public sealed class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float drag;
         public float mass = 1;
-        public bool isKinematic;
         Vector2 force;
 
-        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
+        public void AddForce(Vector2 f)
         {
-            if (mode == ForceMode2D.Impulse)
-                velocity += f / mass;
-            else
-                force += f;
+            force += f;
         }
 
         internal void Integrate(float dt)
         {
-            if (!isKinematic)
-                velocity += force / mass * dt;
+            velocity += force / mass * dt;
             force = Vector2.zero;
             velocity *= 1f / (1f + dt * drag);
             transform.position += (Vector3)(velocity * dt);

@@ -763,7 +763,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsNotSerialized)
+            if (f.GetCustomAttribute<NonSerializedAttribute>() != null)
                 return false;
             if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
                 return false;

@@ -13,22 +13,6 @@ public class ItemTests : GameTest
 {
     static DroppedItem[] Drops => ContainersManager.TempObjects.GetComponentsInChildren<DroppedItem>();
 
-    // A still monster, counted as a spawner counts it; it starts out of reach, then is placed.
-    Monster MonsterAt(Vector3 position, float health = 50, float dropChance = 0)
-    {
-        var go = Object.Instantiate(SpawnersManager.instance.allSpawners[0].PREFAB_Monster, Vector3.one * 100, Quaternion.identity);
-        go.transform.SetParent(ContainersManager.Monsters);
-        SpawnersManager.instance.monstersAlive++;
-        var monster = go.GetComponent<Monster>();
-        monster.myHealth.maxHealth = health;
-        monster.resourceDropChance = dropChance;
-        monster.consumableDropChance = monster.shieldDropChance = monster.gunDropChance = 0;
-        monster.stopMotion();
-        Run("wait 0.02");
-        go.transform.position = position;
-        return monster;
-    }
-
     void InLevel(int levelsDone)
     {
         ToLevel(levelsDone);

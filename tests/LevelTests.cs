@@ -11,24 +11,13 @@ public class LevelTests : GameTest
         get { return ContainersManager.Monsters.GetComponentsInChildren<Monster>(); }
     }
 
-    static Monster MonsterAt(Vector3 position)
-    {
-        GameObject prefab = SpawnersManager.instance.allSpawners[0].PREFAB_Monster;
-        GameObject monster = Object.Instantiate(prefab, position, Quaternion.identity);
-        monster.transform.SetParent(ContainersManager.Monsters);
-        SpawnersManager.instance.monstersAlive++;
-        return monster.GetComponent<Monster>();
-    }
-
     /// <summary>
-    /// A monster that has started, put onto the player at offset.
+    /// A monster put onto the player at offset.
     /// </summary>
-    static Monster Touching(Vector3 offset)
+    Monster Touching(Vector3 offset)
     {
-        Monster monster = MonsterAt(Player.transform.position + offset * 5);
-        Program.Execute("wait 0.02");
-        monster.transform.position = Player.transform.position + offset;
-        Program.Execute("wait 0.05");
+        Monster monster = MonsterAt(Player.transform.position + offset);
+        Run("wait 0.05");
         return monster;
     }
 
@@ -80,10 +69,7 @@ public class LevelTests : GameTest
         PlayerPrefs.SetInt("0" + PlayerPrefsManager.Guns.levelExtension, 2);
         ToLevel(1);
         SpawnersManager.instance.stopAllSpawners();
-        Monster monster = MonsterAt(new Vector3(0, 3, 0));
-        Run("wait 0.02");
-        monster.stopMotion();
-        monster.myHealth.maxHealth = monster.myHealth.currentHealth = 120;
+        Monster monster = MonsterAt(new Vector3(0, 3, 0), 120);
         Run("touch 2 1400 500", "touch 2 1400 600");
         Gun gun = Player.GetComponent<PlayerController>().CurrentGun;
         Assert.True(((GameObject)Field(gun, "muzzleFlash")).activeSelf);
@@ -103,10 +89,7 @@ public class LevelTests : GameTest
         PlayerPrefs.SetInt(PlayerPrefsManager.Guns.equipedGun, 2);
         ToLevel(1);
         SpawnersManager.instance.stopAllSpawners();
-        Monster monster = MonsterAt(new Vector3(0, 3, 0));
-        Run("wait 0.02");
-        monster.stopMotion();
-        monster.myHealth.maxHealth = monster.myHealth.currentHealth = 1000;
+        Monster monster = MonsterAt(new Vector3(0, 3, 0), 1000);
         Gun_Gunmaker laser = (Gun_Gunmaker)Player.GetComponent<PlayerController>().CurrentGun;
         Run("touch 2 1400 500", "touch 2 1400 600", "wait 1");
         Assert.True(laser.bullet.isBullet);
@@ -163,7 +146,6 @@ public class LevelTests : GameTest
     public void J17_a_touch_costs_a_life_and_the_last_one_ends_the_level()
     {
         ToLevel(1);
-        SpawnersManager.instance.stopAllSpawners();
         PlayerLife life = Player.GetComponent<PlayerLife>();
         Touching(new Vector3(0, 0.5f, 0));
         Assert.Equal(2, life.currentLifes);
@@ -177,12 +159,13 @@ public class LevelTests : GameTest
         Touching(new Vector3(0.5f, 0, 0));
         Assert.Equal(1, life.currentLifes);
         Run("wait 1.1");
-        Monster last = Touching(new Vector3(-0.5f, 0, 0));
+        Monster walking = Monsters.First(m => m.enabled);
+        Touching(new Vector3(-0.5f, 0, 0));
         Assert.Equal(0, life.currentLifes);
         Assert.False(life);
         Assert.Equal("DeadBody(Clone)", Player.name);
         Assert.True(GameObject.Find("DeadImage"));
-        Assert.False(last.enabled);
+        Assert.False(walking.enabled);
         Assert.All(SpawnersManager.instance.allSpawners, s => Assert.False(s.enabled));
         Run("wait 2.5");
         Assert.Null(GameObject.Find("Results/Panel"));
@@ -325,7 +308,6 @@ public class LevelTests : GameTest
         ToLevel(1);
         SpawnersManager.instance.stopAllSpawners();
         Monster monster = MonsterAt(new Vector3(5, 5, 0));
-        Run("wait 0.1");
         monster.TakeDamage(-20);
         Assert.Equal(50, monster.myHealth.currentHealth);
         monster.TakeDamage(30, false);

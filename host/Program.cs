@@ -2,7 +2,6 @@
 // taking a player's input as typed commands (one a line, from standard input).
 using System;
 using System.Globalization;
-using System.IO;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -11,7 +10,6 @@ using UnityEngine.UI;
 public static class Program
 {
     public const float FrameTime = 1f / 60f;
-    static TextWriter output = Console.Out;
 
     public static void Main(string[] args)
     {
@@ -64,7 +62,7 @@ public static class Program
                         Engine.Step(FrameTime);
                     return true;
                 case "show":
-                    output.Write(Show());
+                    Console.Write(Show());
                     return true;
                 case "click":
                     Click(words[1]);
@@ -82,13 +80,13 @@ public static class Program
                     Engine.Untouch(int.Parse(words[1]));
                     break;
                 default:
-                    output.WriteLine("unknown command: " + words[0]);
+                    Console.WriteLine("unknown command: " + words[0]);
                     return true;
             }
         }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
         {
-            output.WriteLine("bad command: " + line);
+            Console.WriteLine("bad command: " + line);
             return true;
         }
         Engine.Step(FrameTime);
@@ -115,7 +113,7 @@ public static class Program
         if (button && button.enabled && button.interactable)
             button.onClick.Invoke();
         else
-            output.WriteLine(path + " can't be clicked");
+            Console.WriteLine(path + " can't be clicked");
     }
 
     static void Drag(string path, Vector2 to)

@@ -49,12 +49,6 @@ public class Gun : MonoBehaviour
         foreach (LineRenderer las in lasers)
             las.sortingLayerName = "Bullet";
         
-        // A missing or zero stored level counts as level 1.
-        int gunLevel = PlayerPrefs.GetInt(gunID+PlayerPrefsManager.Guns.levelExtension);
-        if(gunLevel<1)
-            gunLevel=1;
-
-
         joystickController = LevelManager.instance.joystickController;
     }
 

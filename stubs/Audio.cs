@@ -31,7 +31,6 @@ namespace UnityEngine
     {
         private AudioClip currentClip;
         private bool looping;
-        private float sourceVolume = 1f;
         private bool playing;
         private float startTime;
 
@@ -49,12 +48,6 @@ namespace UnityEngine
         {
             get { return looping; }
             set { looping = value; }
-        }
-
-        public float volume
-        {
-            get { return sourceVolume; }
-            set { sourceVolume = Mathf.Clamp01(value); }
         }
 
         // True from Play until the clip's length has passed in unscaled time, or until Stop when

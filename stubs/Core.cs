@@ -99,10 +99,6 @@ namespace UnityEngine
             return (T)Engine.Clone(original, null, true, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Engine.Clone(original, parent, false, Vector3.zero, Quaternion.identity);
-        }
 
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -259,16 +255,6 @@ namespace UnityEngine
             return transform.GetComponents<T>();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return transform.GetComponentInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return transform.GetComponentsInChildren<T>(includeInactive);
-        }
-
         public T GetComponentInParent<T>()
         {
             return transform.GetComponentInParent<T>();
@@ -380,12 +366,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> list = new List<T>();
@@ -456,32 +436,17 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine)
         {
-            Engine.StopRoutines(this, routine, null);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopRoutines(this, null, routine);
+            Engine.StopRoutines(this, routine);
         }
 
         public void StopAllCoroutines()
         {
-            Engine.StopRoutines(this, null, null);
+            Engine.StopRoutines(this, null);
         }
 
         public void Invoke(string methodName, float time)
         {
             Engine.AddInvoke(this, methodName, time);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvokes(this, methodName);
         }
 
         public static void print(object message)
@@ -678,7 +643,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1;

@@ -161,7 +161,7 @@ namespace UnityEngine
             loaded.Add(activeScene);
             building = null;
             fixedTime = 0;
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0;
+            Time.time = Time.deltaTime = Time.unscaledTime = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
             Input.ResetState();
@@ -181,7 +181,6 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
             float scaled = dt * Time.timeScale;
             Time.deltaTime = scaled;
@@ -398,7 +397,7 @@ namespace UnityEngine
                 {
                     SendDisable(c);
                     if (c is MonoBehaviour mb)
-                        StopRoutines(mb, null, null);
+                        StopRoutines(mb, null);
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
@@ -458,8 +457,8 @@ namespace UnityEngine
             c.IsDestroyed = true;
             if (c is MonoBehaviour mb)
             {
-                StopRoutines(mb, null, null);
-                CancelInvokes(mb, null);
+                StopRoutines(mb, null);
+                CancelInvokes(mb);
             }
         }
 
@@ -638,13 +637,14 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, IEnumerator routine, Coroutine coroutine)
+        /// <summary>
+        /// Stops the owner's coroutines running routine, or all of them when routine is null.
+        /// </summary>
+        internal static void StopRoutines(MonoBehaviour owner, IEnumerator routine)
         {
             foreach (Coroutine r in routines.ToArray())
             {
-                if (r.owner != (object)owner)
-                    continue;
-                if ((routine == null && coroutine == null) || r.routine == routine || r == coroutine)
+                if (r.owner == (object)owner && (routine == null || r.routine == routine))
                 {
                     r.done = true;
                     routines.Remove(r);
@@ -657,9 +657,9 @@ namespace UnityEngine
             invokes.Add((owner, method, Time.time + delay, Time.frameCount));
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
+        internal static void CancelInvokes(MonoBehaviour owner)
         {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.owner == (object)owner);
         }
 
         // ---- scenes

@@ -9,12 +9,6 @@ namespace UnityEngine
     {
         int mask;
 
-        public int value
-        {
-            get { return mask; }
-            set { mask = value; }
-        }
-
         public static implicit operator int(LayerMask m)
         {
             return m.mask;
@@ -49,18 +43,15 @@ namespace UnityEngine
         {
             return Math.Max(0, Engine.SortingLayers.IndexOf(name));
         }
-
-        public static string IDToName(int id)
-        {
-            return id >= 0 && id < Engine.SortingLayers.Count ? Engine.SortingLayers[id] : "";
-        }
     }
 
+    /// <summary>
+    /// A body of mass 1 with a linear drag.
+    /// </summary>
     public sealed class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float drag;
-        public float mass = 1;
         Vector2 force;
 
         public void AddForce(Vector2 f)
@@ -70,7 +61,7 @@ namespace UnityEngine
 
         internal void Integrate(float dt)
         {
-            velocity += force / mass * dt;
+            velocity += force * dt;
             force = Vector2.zero;
             velocity *= 1f / (1f + dt * drag);
             transform.position += (Vector3)(velocity * dt);
@@ -107,42 +98,23 @@ namespace UnityEngine
     public struct ContactPoint2D
     {
         public Vector2 point;
-        public Vector2 normal;
     }
 
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
-        public Rigidbody2D rigidbody;
         public ContactPoint2D[] contacts;
 
         public GameObject gameObject
         {
             get { return collider.gameObject; }
         }
-
-        public Transform transform
-        {
-            get { return collider.transform; }
-        }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
-
-        public Transform transform
-        {
-            get { return collider ? collider.transform : null; }
-        }
-
-        public static implicit operator bool(RaycastHit2D hit)
-        {
-            return hit.collider;
-        }
     }
 
     public static class Physics2D
@@ -229,13 +201,10 @@ namespace UnityEngine
             self.WorldBox(out Vector2 minA, out Vector2 maxA);
             other.WorldBox(out Vector2 minB, out Vector2 maxB);
             Vector2 point = new Vector2(Mathf.Max(minA.x, minB.x) + Mathf.Min(maxA.x, maxB.x), Mathf.Max(minA.y, minB.y) + Mathf.Min(maxA.y, maxB.y)) / 2;
-            Vector2 normal = ((Vector2)self.transform.position - (Vector2)other.transform.position).normalized;
             return new Collision2D
             {
                 collider = other,
-                otherCollider = self,
-                rigidbody = other.attachedRigidbody,
-                contacts = new[] { new ContactPoint2D { point = point, normal = normal } }
+                contacts = new[] { new ContactPoint2D { point = point } }
             };
         }
 
@@ -267,12 +236,6 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = ~0)
-        {
-            RaycastHit2D[] hits = RaycastAll(origin, direction, distance, layerMask);
-            return hits.Length > 0 ? hits[0] : new RaycastHit2D();
-        }
-
         /// <summary>
         /// Every box the ray meets within distance, nearest first; a ray that starts inside a box meets
         /// it at distance 0.
@@ -286,7 +249,7 @@ namespace UnityEngine
                 c.WorldBox(out Vector2 min, out Vector2 max);
                 float enter = 0, exit = distance;
                 if (Slab(origin.x, dir.x, min.x, max.x, ref enter, ref exit) && Slab(origin.y, dir.y, min.y, max.y, ref enter, ref exit))
-                    hits.Add(new RaycastHit2D { collider = c, distance = enter, point = origin + dir * enter });
+                    hits.Add(new RaycastHit2D { collider = c, distance = enter });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();
@@ -309,7 +272,6 @@ namespace UnityEngine
 
     public sealed class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
     }
 
@@ -328,7 +290,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
 
         public Transform transform
@@ -353,7 +314,7 @@ namespace UnityEngine
                 {
                     Vector3 scale = s.transform.lossyScale;
                     float radius = s.radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
-                    Vector3 toCenter = s.transform.TransformPoint(s.center) - ray.origin;
+                    Vector3 toCenter = s.transform.position - ray.origin;
                     float along = Vector3.Dot(toCenter, ray.direction);
                     float miss = toCenter.sqrMagnitude - along * along;
                     if (miss > radius * radius)
@@ -362,7 +323,7 @@ namespace UnityEngine
                     if (d < 0)
                         d = 0;
                     if (d <= maxDistance && along + radius >= 0)
-                        hits.Add(new RaycastHit { collider = s, distance = d, point = ray.origin + ray.direction * d });
+                        hits.Add(new RaycastHit { collider = s, distance = d });
                 }
             }
             return hits.ToArray();

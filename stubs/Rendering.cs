@@ -77,23 +77,6 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        private Vector3[] positions = new Vector3[0];
-
-        public int positionCount
-        {
-            get { return positions.Length; }
-            set { Array.Resize(ref positions, Math.Max(0, value)); }
-        }
-
-        public void SetPosition(int index, Vector3 position)
-        {
-            positions[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
-        }
     }
 
     public class Texture2D : Object
@@ -190,7 +173,6 @@ namespace UnityEngine
     {
         private Texture2D spriteTexture;
         private Rect spriteRect;
-        private Vector2 spritePivot;
         private float spritePixelsPerUnit;
 
         private Sprite()
@@ -207,24 +189,16 @@ namespace UnityEngine
             get { return spriteRect; }
         }
 
-        // In pixels from the rect's bottom-left corner.
-        public Vector2 pivot
-        {
-            get { return spritePivot; }
-        }
-
         public float pixelsPerUnit
         {
             get { return spritePixelsPerUnit; }
         }
 
-        // pivot is given relative to the rect (0..1), as in Unity.
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
             Sprite sprite = new Sprite();
             sprite.spriteTexture = texture;
             sprite.spriteRect = rect;
-            sprite.spritePivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
             sprite.spritePixelsPerUnit = pixelsPerUnit;
             return sprite;
         }

@@ -182,7 +182,7 @@ public class ItemTests : GameTest
         fallen.startMotion();
         Run("wait 2");
         Assert.False(fallen.myHealth.IsAlive() || fallen.enabled || fallen.GetComponent<Collider2D>().enabled);
-        Assert.Single(GameObject.Find("Pit").GetComponentsInChildren<PitArea>(), a => !a.GetComponent<Collider2D>().enabled);
+        Assert.Single(GameObject.Find("Pit").transform.GetComponentsInChildren<PitArea>(), a => !a.GetComponent<Collider2D>().enabled);
         Assert.Equal(0, SpawnersManager.instance.monstersAlive);
         Assert.Equal("0010", TextAt("HUD/Score"));
         Assert.Empty(Drops);
@@ -321,7 +321,7 @@ public class ItemTests : GameTest
         new GameObject("A", typeof(SpriteRenderer)).transform.SetParent(bounds.transform);
         bounds.AddComponent<DisableChildRenderers>();
         Run("wait 0.02");
-        Assert.All(bounds.GetComponentsInChildren<SpriteRenderer>(), r => Assert.False(r.enabled));
+        Assert.All(bounds.transform.GetComponentsInChildren<SpriteRenderer>(), r => Assert.False(r.enabled));
 
         // The menu music plays a clip of its list; with no clips nothing plays.
         var music = Find<PlayRandomClip>("Music");

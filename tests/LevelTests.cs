@@ -60,7 +60,7 @@ public class LevelTests : GameTest
         Assert.Equal(0f, Vector3.Distance(Vector3.up, Player.transform.up), 3);
         Assert.Contains(Find<Transform>("PoolsManager/Bullet").GetComponentsInChildren<Bullet>(), b => b.transform.position.y > 1);
         Run("touch 2 1300 500", "wait 0.1");
-        Assert.Equal(0f, Vector3.Distance(Vector3.left, Player.transform.up), 3);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(-1, 0, 0), Player.transform.up), 3);
     }
 
     [Fact]
@@ -94,14 +94,14 @@ public class LevelTests : GameTest
         Run("touch 2 1400 500", "touch 2 1400 600", "wait 1");
         Assert.True(laser.bullet.isBullet);
         Assert.True(laser.GetComponent<AudioSource>().isPlaying);
-        Assert.True(laser.GetComponentInChildren<LineRenderer>().enabled);
+        Assert.True(laser.GetComponentsInChildren<LineRenderer>()[0].enabled);
         Assert.InRange(monster.myHealth.currentHealth, 880, 920);
         Run("untouch 2", "wait 0.1");
         float health = monster.myHealth.currentHealth;
         Run("wait 0.5");
         Assert.False(laser.bullet.isBullet);
         Assert.False(laser.GetComponent<AudioSource>().isPlaying);
-        Assert.False(laser.GetComponentInChildren<LineRenderer>().enabled);
+        Assert.False(laser.GetComponentsInChildren<LineRenderer>()[0].enabled);
         Assert.Equal(health, monster.myHealth.currentHealth);
     }
 

@@ -186,12 +186,10 @@ public class MenuTests : GameTest
         Run("click Career/Leaderboards");
         Assert.Contains("Leaderboard board: 12", logs);
 
-        // Not signed in yet: the sign-in half a second after the start is called off.
+        // Not signed in yet: Leaderboards tapped before the sign-in half a second after the start.
         PlayerPrefs.SetInt(PlayerPrefsManager.InApp.noAds, 1);
         Program.Boot(dataPath);
-        Run("wait 0.1");
-        GameManager.instance.CancelInvoke();
-        Run("click Menu/Play", "wait 1");
+        Run("click Menu/Play");
         Assert.False(PlayGamesPlatform.Instance.IsAuthenticated());
         Run("click Career/Leaderboards");
         Assert.Contains("Authentication successful", logs);

@@ -16,6 +16,6 @@ public class DontDestroyOnLoad : MonoBehaviour
     void selfDestroy()
     {
         EventsManager.RemoveListner("ReloadGame", uaSelfDestroy);
-        Destroy(gameObject);
+        DestroyImmediate(gameObject);
     }
 }

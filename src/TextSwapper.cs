@@ -38,8 +38,7 @@ public class TextSwapper : MonoBehaviour
     void Update()
     {
         currentTime += Time.deltaTime;
-        // The value is compared with seconds from deltaTime, not milliseconds.
-        if (currentTime > interval_ms)
+        if (currentTime * 1000 > interval_ms)
         {
             currentTime = 0;
 

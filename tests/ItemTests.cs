@@ -433,7 +433,7 @@ public class ItemTests : GameTest
         var loading = new GameObject("Loading").AddComponent<Text>();
         loading.text = "Loading";
         var swapper = loading.gameObject.AddComponent<TextSwapper>();
-        SetField(swapper, "interval_ms", 0.3f);
+        SetField(swapper, "interval_ms", 300f);
         SetField(swapper, "strings", new[] { ".", "..", "..." });
         var still = new GameObject("Still").AddComponent<Text>();
         still.text = "Still";

@@ -328,6 +328,11 @@ public class MenuTests : GameTest
         Assert.Single(GameObject.FindObjectsOfType<AnnouncerVoiceManager>());
         Run("click Menu/Play");
         Assert.Equal(new[] { "IntroMessage" }, Engine.LoadedScenes);
+
+        // A second Delete in the same run leaves one Events and one Console object too.
+        Run("click Intro/Go", "wait 0.1", "click Career/Options", "click Options/Panel/Delete", "wait 0.1");
+        Assert.Single(GameObject.FindObjectsOfType<EventsManager>());
+        Assert.Single(GameObject.FindObjectsOfType<CustomConsole>());
     }
 
     [Fact]

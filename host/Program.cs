@@ -68,7 +68,8 @@ public static class Program
                     Click(words[1]);
                     break;
                 case "slide":
-                    Find(words[1]).GetComponent<Slider>().value = Number(words[2]);
+                    Slider slider = Find(words[1]).GetComponent<Slider>();
+                    Safely(() => slider.value = Number(words[2]));
                     break;
                 case "drag":
                     Drag(words[1], new Vector2(Number(words[2]), Number(words[3])));
@@ -111,7 +112,7 @@ public static class Program
         GameObject go = GameObject.Find(path);
         Button button = go ? go.GetComponent<Button>() : null;
         if (button && button.enabled && button.interactable)
-            button.onClick.Invoke();
+            Safely(button.onClick.Invoke);
         else
             Console.WriteLine(path + " can't be clicked");
     }
@@ -121,17 +122,34 @@ public static class Program
         GameObject go = Find(path);
         PointerEventData data = new PointerEventData(null) { position = to };
         foreach (IBeginDragHandler h in go.GetComponents<IBeginDragHandler>())
-            h.OnBeginDrag(data);
+            Safely(() => h.OnBeginDrag(data));
         Engine.SetPointer(to);
         foreach (IDragHandler h in go.GetComponents<IDragHandler>())
-            h.OnDrag(data);
+            Safely(() => h.OnDrag(data));
         foreach (IEndDragHandler h in go.GetComponents<IEndDragHandler>())
-            h.OnEndDrag(data);
+            Safely(() => h.OnEndDrag(data));
     }
 
     /// <summary>
-    /// What the screen shows: the loaded scenes, the active texts, buttons, sliders and filled images,
-    /// and each active sprite with its position.
+    /// Runs a handler of the player's input; like Unity's event system, an exception it throws is logged
+    /// and the game goes on.
+    /// </summary>
+    static void Safely(Action handler)
+    {
+        try
+        {
+            handler();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
+    }
+
+    /// <summary>
+    /// What the screen shows and the speakers play: the loaded scenes; the active texts, buttons, sliders,
+    /// scrollbars, layout sizes, filled images and plain images with their sprites; each active sprite with
+    /// its position; the enabled lines; the camera's position; the sounds started since the last show.
     /// </summary>
     public static string Show()
     {
@@ -151,13 +169,32 @@ public static class Program
             Slider slider = go.GetComponent<Slider>();
             if (slider)
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} [slider {1} of {2}..{3}]", path, slider.value, slider.minValue, slider.maxValue));
+            Scrollbar scrollbar = go.GetComponent<Scrollbar>();
+            if (scrollbar)
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} [scrollbar {1:0.##}]", path, scrollbar.value));
+            LayoutElement layout = go.GetComponent<LayoutElement>();
+            if (layout)
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} [layout {1:0.#} x {2:0.#}]", path, layout.preferredWidth, layout.preferredHeight));
             Image image = go.GetComponent<Image>();
+            CanvasGroup group = go.GetComponent<CanvasGroup>();
             if (image && image.type == Image.Type.Filled)
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} fill={1:0.##}", path, image.fillAmount));
+            else if (image && image.enabled && image.overrideSprite)
+                sb.AppendLine(path + " image " + image.overrideSprite.name + (group && group.alpha < 1 ? string.Format(CultureInfo.InvariantCulture, " alpha={0:0.##}", group.alpha) : ""));
             SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
             if (sprite && sprite.enabled && sprite.sprite)
-                sb.AppendLine(path + " sprite at " + go.transform.position);
+                sb.AppendLine(path + " sprite " + sprite.sprite.name + " at " + go.transform.position
+                    + (go.transform.localScale != Vector3.one ? " scale " + go.transform.localScale : "")
+                    + (sprite.flipX ? " flipX" : "") + (sprite.flipY ? " flipY" : ""));
+            LineRenderer line = go.GetComponent<LineRenderer>();
+            if (line && line.enabled)
+                sb.AppendLine(path + " [line]");
         }
+        if (Camera.main)
+            sb.AppendLine("camera: " + Camera.main.transform.position);
+        if (Engine.Sounds.Count > 0)
+            sb.AppendLine("sounds: " + string.Join(", ", Engine.Sounds.ConvertAll(clip => clip.name)));
+        Engine.Sounds.Clear();
         return sb.ToString();
     }
 

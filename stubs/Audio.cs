@@ -34,10 +34,6 @@ namespace UnityEngine
         private bool playing;
         private float startTime;
 
-        // The clips played with PlayOneShot, oldest first. Unity has no reader for them; Engine may
-        // offer one to the host.
-        internal readonly List<AudioClip> OneShots = new List<AudioClip>();
-
         public AudioClip clip
         {
             get { return currentClip; }
@@ -73,6 +69,10 @@ namespace UnityEngine
             }
             playing = true;
             startTime = Time.unscaledTime;
+            if (currentClip != null)
+            {
+                Engine.Sounds.Add(currentClip);
+            }
         }
 
         public void Stop()
@@ -85,7 +85,7 @@ namespace UnityEngine
         {
             if (clip != null && isActiveAndEnabled)
             {
-                OneShots.Add(clip);
+                Engine.Sounds.Add(clip);
             }
         }
 

@@ -22,6 +22,8 @@ namespace UnityEngine
     public static class Engine
     {
         public static readonly HashSet<string> RewardedZones = new HashSet<string>();
+        // The clips that audio sources started (Play and PlayOneShot), oldest first; the host empties it.
+        public static readonly List<AudioClip> Sounds = new List<AudioClip>();
         internal static readonly HashSet<string> Tags = new HashSet<string> { "Untagged" };
         internal static readonly Dictionary<string, int> Layers = new Dictionary<string, int> { { "Default", 0 } };
         internal static readonly List<string> SortingLayers = new List<string> { "Default" };
@@ -154,6 +156,7 @@ namespace UnityEngine
             objects = objects.FindAll(go => !go.IsDestroyed);
             routines.Clear();
             invokes.Clear();
+            Sounds.Clear();
             destroys.Clear();
             loads.Clear();
             loaded.Clear();

@@ -202,11 +202,10 @@ public class ItemTests : GameTest
         Player.transform.position = new Vector3(-6, -4, 0);
         Run("wait 2.4");
         Assert.Equal(2, Player.GetComponent<PlayerLife>().currentLifes);
-        List<AudioClip> shots = Find<AudioSource>("AutoGun").OneShots;
         Run("click HUD/Pause", "click PauseMenu/Results", "wait 4");
-        int fired = shots.Count;
+        int fired = Engine.Sounds.FindAll(c => c.name == "AutoGunFire").Count;
         Run("wait 3");
-        Assert.Equal(fired, shots.Count);
+        Assert.Equal(fired, Engine.Sounds.FindAll(c => c.name == "AutoGunFire").Count);
 
         InLevel(2);
         var beam = Find<InitBullet>("AutoLaser");

@@ -73,13 +73,13 @@ public class LevelTests : GameTest
         Run("touch 2 1400 500", "touch 2 1400 600");
         Gun gun = Player.GetComponent<PlayerController>().CurrentGun;
         Assert.True(((GameObject)Field(gun, "muzzleFlash")).activeSelf);
-        Assert.Equal("PistolFire", gun.GetComponent<AudioSource>().OneShots[0].name);
+        Assert.Equal("PistolFire", Engine.Sounds[Engine.Sounds.Count - 1].name);
         Assert.True((float)Field(Camera.main.GetComponent<CameraPan>(), "shake") > 0);
         Run("wait 0.25");
         Assert.Equal(120 - 25 * 2, monster.myHealth.currentHealth);
         Assert.Contains(ContainersManager.TempObjects.GetComponentsInChildren<Transform>(), t => t.name == "BloodBurst(Clone)");
         Run("wait 1", "untouch 2", "wait 0.1");
-        Assert.InRange(gun.GetComponent<AudioSource>().OneShots.Count, 4, 6);
+        Assert.InRange(Engine.Sounds.FindAll(c => c.name == "PistolFire").Count, 4, 6);
         Assert.Equal(20, Find<Transform>("PoolsManager/Bullet").childCount);
     }
 
@@ -150,7 +150,7 @@ public class LevelTests : GameTest
         Touching(new Vector3(0, 0.5f, 0));
         Assert.Equal(2, life.currentLifes);
         Assert.Equal(2f / 3, Find<Image>("HUD/Health").fillAmount, 3);
-        Assert.Equal("Hurt", Player.GetComponent<AudioSource>().OneShots[0].name);
+        Assert.Equal("Hurt", Engine.Sounds[Engine.Sounds.Count - 1].name);
         Assert.True((bool)Field(life, "blinking"));
         Touching(new Vector3(0, -0.5f, 0));
         Assert.Equal(2, life.currentLifes);

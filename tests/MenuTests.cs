@@ -212,7 +212,7 @@ public class MenuTests : GameTest
         Run("click Shop/Blast/Buy");
         Assert.Equal("0", TextAt("Shop/Blast/Owned"));
         Assert.Equal(999, PlayerPrefs.GetInt(PlayerPrefsManager.Coins));
-        Assert.Equal("NoMoney", Find<AudioSource>("Shop/Blast").OneShots[0].name);
+        Assert.Equal("NoMoney", Engine.Sounds[Engine.Sounds.Count - 1].name);
     }
 
     [Fact]

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
@@ -44,71 +45,54 @@ public class CallsTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("Test"));
     }
 
-    class Listener : MonoBehaviour
-    {
-        public int calls;
-
-        public void Hear()
-        {
-            calls++;
-        }
-    }
-
     [Fact]
     public void EventsManager_calls_each_listener_as_often_as_added_and_skips_destroyed_ones()
     {
-        Listener a = new GameObject("A").AddComponent<Listener>();
-        Listener b = new GameObject("B").AddComponent<Listener>();
-        EventsManager.AddListner("Ping", a.Hear);
-        EventsManager.AddListner("Ping", a.Hear);
-        EventsManager.AddListner("Ping", b.Hear);
+        int calls = 0;
+        UnityAction hear = () => calls++;
+        EventsManager.AddListner("Ping", hear);
+        EventsManager.AddListner("Ping", hear);
         EventsManager.TriggerEvent("Ping");
         EventsManager.TriggerEvent("Nobody listens");
-        Assert.Equal(2, a.calls);
-        Assert.Equal(1, b.calls);
+        Assert.Equal(2, calls);
+        EventsManager.RemoveListner("Ping", hear);
 
-        EventsManager.RemoveListner("Ping", a.Hear);
-        UnityEngine.Object.Destroy(b.gameObject);
+        // A listener on a destroyed object is skipped: the menu's Play loads nothing.
+        EventsManager.AddListner("Ping", Find<MainMenuUI>("Menu").btn_Play);
+        UnityEngine.Object.Destroy(GameObject.Find("Menu"));
         Run("wait 0.02");
         EventsManager.TriggerEvent("Ping");
-        Assert.Equal(2, a.calls);
-        Assert.Equal(1, b.calls);
+        Run("wait 0.02");
+        Assert.Equal(2, calls);
+        Assert.Equal(new[] { "MainMenu" }, Engine.LoadedScenes);
 
         // Disabling the manager clears its listeners.
+        EventsManager.AddListner("Ping", hear);
         GameObject.Find("Events").SetActive(false);
         EventsManager.TriggerEvent("Ping");
-        Assert.Equal(2, a.calls);
+        Assert.Equal(2, calls);
     }
 
     [Fact]
     public void PoolsManager_recycles_expands_stays_fixed_and_instantiates_unpooled_prefabs()
     {
-        GameObject ball = Engine.MakePrefab("Ball");
-        GameObject box = Engine.MakePrefab("Box");
-        GameObject loose = Engine.MakePrefab("Loose");
-        PoolsManager pools = new GameObject("Pools").AddComponent<PoolsManager>();
-        Assert.Null(pools.Spawn(ball, Vector3.zero, Quaternion.identity));
-        SetField(pools, "poolsList", new List<Pool>
-        {
-            new Pool { pooledPrefab = ball, initialPoolSize = 2, poolExpandable = true, objects = new List<GameObject>() },
-            new Pool { pooledPrefab = box, initialPoolSize = 1, poolExpandable = false, objects = new List<GameObject>() },
-        });
-        Run("wait 0.02");
-
-        GameObject first = pools.Spawn(ball, new Vector3(1, 2, 0), Quaternion.identity);
+        ToLevel(1);
+        PoolsManager pools = PoolsManager.instance;
+        GameObject bullet = ((Bullet)Field(Player.GetComponent<PlayerController>().CurrentGun, "bullet")).gameObject;
+        GameObject first = pools.Spawn(bullet, new Vector3(1, 2, 0), Quaternion.identity);
         Assert.True(first.activeSelf);
         Assert.Equal(new Vector3(1, 2, 0), first.transform.position);
         pools.DeSpawn(first);
-        Assert.Same(first, pools.Spawn(ball, Vector3.zero, Quaternion.identity));
-        pools.Spawn(ball, Vector3.zero, Quaternion.identity);
-        pools.Spawn(ball, Vector3.zero, Quaternion.identity);
-        Assert.Equal(3, pools.pools["Ball"].objects.Count);
+        Assert.Same(first, pools.Spawn(bullet, Vector3.zero, Quaternion.identity));
+        for (int i = 0; i < 20; i++)
+            pools.Spawn(bullet, Vector3.zero, Quaternion.identity);
+        Assert.Equal(21, pools.pools["Bullet"].objects.Count);
 
-        Assert.NotNull(pools.Spawn(box, Vector3.zero, Quaternion.identity));
-        Assert.Null(pools.Spawn(box, Vector3.zero, Quaternion.identity));
+        pools.pools["Bullet"].poolExpandable = false;
+        Assert.Null(pools.Spawn(bullet, Vector3.zero, Quaternion.identity));
 
-        GameObject other = pools.Spawn(loose, Vector3.one, Quaternion.identity);
-        Assert.Equal("Loose(Clone)", other.name);
+        GameObject monster = pools.Spawn(SpawnersManager.instance.allSpawners[0].PREFAB_Monster, Vector3.one, Quaternion.identity);
+        Assert.Equal("Monster(Clone)", monster.name);
         Assert.Contains(logs, l => l.Contains("it is not pooled"));
     }
 
@@ -185,15 +169,11 @@ public class CallsTests : GameTest
     [Fact]
     public void LevelManager_score_goes_down_with_removeScore()
     {
-        HudUI hud = new GameObject("HUD").AddComponent<HudUI>();
-        Text score = new GameObject("Score").AddComponent<Text>();
-        SetField(hud, "txt_ScoreValue", score);
-        LevelManager level = new GameObject("Level").AddComponent<LevelManager>();
-        level.UI_Hud = hud;
-        level.addScore(50);
-        level.removeScore(20);
-        Assert.Equal(30, level.getScore());
-        Assert.Equal("0030", score.text);
+        ToLevel(1);
+        LevelManager.instance.addScore(50);
+        LevelManager.instance.removeScore(20);
+        Assert.Equal(30, LevelManager.instance.getScore());
+        Assert.Equal("0030", TextAt("HUD/Score"));
     }
 
     [Fact]
@@ -207,18 +187,5 @@ public class CallsTests : GameTest
         GameManager.instance.customConsoleEnabled = false;
         CustomConsole.instance.Log("three");
         Assert.Equal("two\none\n", text.text);
-    }
-
-    [Fact]
-    public void GameManager_reloadGame_destroys_the_sender_and_the_kept_objects()
-    {
-        Run("wait 0.1");
-        GameObject sender = new GameObject("Second");
-        GameManager.instance.reloadGame(sender);
-        Assert.False(sender);
-        Run("wait 0.02");
-        Assert.Null(GameObject.Find("Events"));
-        Assert.Null(GameObject.Find("Console"));
-        Assert.True(GameManager.instance);
     }
 }

@@ -176,9 +176,9 @@ public class ItemTests : GameTest
         Assert.Equal("0010", TextAt("HUD/Score"));
 
         // A monster walking at the player across the pit falls in; it was the last one.
-        SpawnersManager.instance.allSpawnersDone = true;
         Player.transform.position = new Vector3(-6.6f, 1.5f, 0);
         Monster fallen = MonsterAt(new Vector3(-1.4f, 4.5f, 0), 50, 100);
+        SpawnersManager.instance.allSpawnersDone = true;
         fallen.startMotion();
         Run("wait 2");
         Assert.False(fallen.myHealth.IsAlive() || fallen.enabled || fallen.GetComponent<Collider2D>().enabled);
@@ -258,14 +258,22 @@ public class ItemTests : GameTest
         NoExceptions();
     }
 
-    [Fact]
-    public void J28_the_bonus_level_counts_drops_gifts_and_opens_its_doors()
+    /// <summary>
+    /// A returning player with 4 levels done presses Go: the bonus level, the frame after it loads.
+    /// </summary>
+    void ToBonus()
     {
         Returning(4);
         Run("click Menu/Play", "click Career/Go");
         for (int i = 0; i < 300 && !Engine.LoadedScenes.Contains("Bonus"); i++)
             Run("wait 0.02");
         Run("wait 0.02");
+    }
+
+    [Fact]
+    public void J28_the_bonus_level_counts_drops_gifts_and_opens_its_doors()
+    {
+        ToBonus();
         Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsManager.BonusLevelCompleted));
         Assert.Equal(10, Drops.Length);
         GameObject[] doors = FinishDoorsManager.instance.finishDoors;
@@ -279,18 +287,20 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void J29_Blinker_PingPongScale_DisableChildRenderers_PlayRandomClip()
+    public void J29_the_bonus_doors_lights_blink_and_its_gifts_pulse()
     {
-        GameObject door = new GameObject("Door"), light = new GameObject("Light");
-        light.transform.SetParent(door.transform);
-        door.SetActive(false);
-        var blinker = door.AddComponent<Blinker>();
-        blinker.OnTime = 0.5f;
-        blinker.OffTime = 0.3f;
-        SetField(blinker, "lightObject", light);
-        door.SetActive(true);
-        var lit = new List<bool>();
-        foreach (string wait in new[] { "0.4", "0.2", "0.3", "0.6", "restart", "0.4", "0.2" })
+        ToBonus();
+        GameObject door = FinishDoorsManager.instance.finishDoors.First(d => d.activeSelf);
+        GameObject light = (GameObject)Field(door.GetComponent<Blinker>(), "lightObject");
+        Transform gift = Drops[0].transform;
+        var lit = new List<bool> { light.activeSelf };
+        var scales = new List<float>();
+        for (int i = 0; i < 40; i++)
+        {
+            Run("wait 0.02");
+            scales.Add(gift.localScale.x);
+        }
+        foreach (string wait in new[] { "0.3", "0.5", "restart", "0.4", "0.2" })
         {
             if (wait == "restart")
             {
@@ -301,85 +311,118 @@ public class ItemTests : GameTest
                 Run("wait " + wait);
             lit.Add(light.activeSelf);
         }
-        blinker.Restart();
-        lit.Add(light.activeSelf);
-        Assert.Equal(new[] { true, false, true, false, true, true, false, true }, lit);
-
-        var pulse = new GameObject("Pulse").AddComponent<PingPongScale>();
-        var scales = new List<float>();
-        for (int i = 0; i < 40; i++)
-        {
-            Run("wait 0.02");
-            scales.Add(pulse.transform.localScale.x);
-        }
+        Assert.Equal(new[] { true, false, true, true, true, false }, lit);
         Assert.InRange(scales.Min(), 1, 1.02f);
         Assert.InRange(scales.Max(), 1.18f, 1.2001f);
         Assert.Contains(Enumerable.Range(1, 39), i => scales[i] < scales[i - 1]);
-
-        var bounds = new GameObject("Bounds", typeof(SpriteRenderer));
-        new GameObject("A", typeof(SpriteRenderer)).transform.SetParent(bounds.transform);
-        bounds.AddComponent<DisableChildRenderers>();
-        Run("wait 0.02");
-        Assert.All(bounds.transform.GetComponentsInChildren<SpriteRenderer>(), r => Assert.False(r.enabled));
-
-        // The menu music plays a clip of its list; with no clips nothing plays.
-        var music = Find<PlayRandomClip>("Music");
-        Assert.True(music.GetComponent<AudioSource>().isPlaying);
-        Assert.Same(music.clips[0], music.GetComponent<AudioSource>().clip);
-        var silent = new GameObject("Silent").AddComponent<AudioSource>();
-        silent.gameObject.AddComponent<PlayRandomClip>();
-        Run("wait 0.1");
-        Assert.False(silent.isPlaying);
         NoExceptions();
     }
 
     [Fact]
-    public void J29_ObjectSpawnerLine_RandomSprite_RandomFlip_SinForward()
+    public void J29_the_career_menu_plays_music_sizes_rows_places_the_guns_bar_and_fades_the_popup_in()
     {
-        Sprite a = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero, 100);
-        Sprite b = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero, 100);
-        var prefab = Engine.MakePrefab("Decor", typeof(SpriteRenderer));
-        SetField(prefab.AddComponent<RandomSprite>(), "sprites", new[] { a, b });
-        prefab.AddComponent<RandomFlip>().flipX = true;
-        prefab.AddComponent<SinForward>().speed = 3;
-        Transform pointA = new GameObject("A").transform, pointB = new GameObject("B").transform;
-        pointA.position = new Vector3(-6, -7);
-        pointB.position = new Vector3(6, -7);
-        var line = new GameObject("DecorLine").AddComponent<ObjectSpawnerLine>();
-        SetField(line, "pointA", pointA);
-        SetField(line, "pointB", pointB);
-        line.possibleObjects = new[] { prefab };
-        line.qteToSpawn = 20;
-        line.maxOffset = new Vector3(0, 0.3f, 0);
+        Returning(0);
+        PlayerPrefs.SetInt(PlayerPrefsManager.Guns.lastUnlockedGunID, 1);
+        // The main menu's music plays a clip of its list; with no clips nothing plays.
+        var silent = new GameObject("Silent").AddComponent<AudioSource>();
+        silent.gameObject.AddComponent<PlayRandomClip>();
+        Run("wait 0.05");
+        var music = Find<PlayRandomClip>("Music");
+        Assert.True(music.GetComponent<AudioSource>().isPlaying);
+        Assert.Same(music.clips[0], music.GetComponent<AudioSource>().clip);
+        Assert.False(silent.isPlaying);
+
+        Run("click Menu/Play", "wait 0.02");
+        // The guns bar is placed again on the next frames, then left to the player.
+        Scrollbar guns = Find<Scrollbar>("Career/Guns");
+        var values = new List<float>();
+        foreach (string wait in new[] { "0.03", "0.02" })
+        {
+            guns.value = 0.2f;
+            Run("wait " + wait);
+            values.Add(guns.value);
+        }
+        Assert.Equal(0.6333f, values[0], 3);
+        Assert.Equal(0.2f, values[1]);
+        Assert.All(GameObject.Find("Shop").transform.GetComponentsInChildren<LayoutElement>(), row =>
+        {
+            Assert.Equal(480, row.preferredWidth, 3);
+            Assert.Equal(216, row.preferredHeight, 3);
+        });
+
+        // Too few guns equipped: the warning popup fades in, each time it shows.
+        Run("click Career/Go", "wait 0.2");
+        CanvasGroup popup = Find<CanvasGroup>("Career/Popup");
+        Assert.InRange(popup.alpha, 0.3f, 0.5f);
+        Run("wait 0.6");
+        Assert.Equal(1, popup.alpha);
+        Run("click Career/Popup/Close", "click Career/Go");
+        Assert.InRange(popup.alpha, 0, 0.05f);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void J29_a_level_swaps_its_loading_dots_hides_spawner_bounds_lays_decor_and_fills_health_bars()
+    {
+        Returning(1);
+        Run("click Menu/Play", "click Career/Go", "wait 0.05");
+        Text loading = Find<Text>("Loading/Panel/Text");
+        var texts = new List<string> { loading.text };
+        foreach (string wait in new[] { "0.15", "0.2", "0.3", "0.3" })
+        {
+            Run("wait " + wait);
+            texts.Add(loading.text);
+        }
+        Assert.Equal(new[] { "Loading.", "Loading.", "Loading..", "Loading...", "Loading." }, texts);
+        // A text with no strings to swap is left as it is.
+        var still = new GameObject("Still").AddComponent<Text>();
+        still.text = "Still";
+        still.gameObject.AddComponent<TextSwapper>();
         // Without a SpriteRenderer both pickers leave; with no sprites the sprite stays.
         var bare = new GameObject("Bare");
         bare.AddComponent<RandomFlip>().flipY = true;
-        SetField(bare.AddComponent<RandomSprite>(), "sprites", new[] { a });
+        SetField(bare.AddComponent<RandomSprite>(), "sprites", new[] { Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero) });
         var kept = new GameObject("Kept").AddComponent<SpriteRenderer>();
-        kept.sprite = b;
+        Sprite own = kept.sprite = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
         kept.gameObject.AddComponent<RandomSprite>();
-        Run("wait 0.02");
-        Assert.False(line);
-        Assert.Same(b, kept.sprite);
+        Run("wait 3");
+        Assert.Contains("Level1", Engine.LoadedScenes);
+        Assert.Equal("Still", still.text);
+        Assert.Null(still.GetComponent<TextSwapper>());
+        Assert.Same(own, kept.sprite);
 
+        Assert.All(GameObject.Find("SpawnersManager").transform.GetComponentsInChildren<DisableChildRenderers>(), bounds =>
+            Assert.All(bounds.GetComponentsInChildren<SpriteRenderer>(), r => Assert.False(r.enabled)));
+
+        Assert.Null(GameObject.Find("DecorLine"));
         SinForward[] decor = ContainersManager.TempObjects.GetComponentsInChildren<SinForward>();
-        Assert.Equal(20, decor.Length);
+        Assert.Equal(5, decor.Length);
         Vector3[] origins = decor.Select(d => (Vector3)Field(d, "origin")).ToArray();
         Assert.All(origins, o => Assert.True(Math.Abs(o.x) <= 6 && Math.Abs(o.y + 7) <= 0.3f));
         SpriteRenderer[] looks = decor.Select(d => d.GetComponent<SpriteRenderer>()).ToArray();
-        Assert.Equal(new[] { a, b }, looks.Select(r => r.sprite).Distinct().OrderBy(s => s.rect.width));
+        Assert.Equal(new[] { "Decor1", "Decor2" }, looks.Select(r => r.sprite.name).Distinct().OrderBy(n => n));
         Assert.Equal(2, looks.Select(r => r.flipX).Distinct().Count());
-        Assert.All(looks, r => Assert.False(r.flipY));
-        // It sways along its up, up to forwardDistance (1) from where it was put.
+        // It sways along its up, up to forwardDistance from where it was put.
         float widest = 0;
-        for (int i = 0; i < 130; i++)
+        for (int i = 0; i < 200; i++)
         {
             Run("wait 0.02");
             Vector3 off = decor[0].transform.position - origins[0];
             Assert.Equal(0, off.x, 4);
             widest = Math.Max(widest, Math.Abs(off.y));
         }
-        Assert.InRange(widest, 0.99f, 1.0001f);
+        Assert.InRange(widest, 0.199f, 0.20001f);
+
+        // A monster's bar fills to its share of health, in the gradient's colour, and stops at empty.
+        SpawnersManager.instance.stopAllSpawners();
+        Monster monster = MonsterAt(new Vector3(5, 5, 0));
+        Image bar = monster.myHealth.healthBar.GetComponent<Image>();
+        monster.TakeDamage(30, false);
+        Assert.Equal(0.4f, bar.fillAmount, 4);
+        Assert.Equal(1, bar.color.r, 4);
+        Assert.Equal(0.4f, bar.color.g, 4);
+        monster.TakeDamage(100);
+        Assert.Equal(0, bar.fillAmount);
         NoExceptions();
     }
 
@@ -423,70 +466,6 @@ public class ItemTests : GameTest
         Assert.True(both && call);
         Run("wait 0.3");
         Assert.False(both || call);
-        NoExceptions();
-    }
-
-    [Fact]
-    public void J29_TextSwapper_FadeIn_ElementRatios_Scrollbar_ProgressBar()
-    {
-        var loading = new GameObject("Loading").AddComponent<Text>();
-        loading.text = "Loading";
-        var swapper = loading.gameObject.AddComponent<TextSwapper>();
-        SetField(swapper, "interval_ms", 300f);
-        SetField(swapper, "strings", new[] { ".", "..", "..." });
-        var still = new GameObject("Still").AddComponent<Text>();
-        still.text = "Still";
-        still.gameObject.AddComponent<TextSwapper>();
-        var group = new GameObject("Popup").AddComponent<OnEnableFadeIn>().GetComponent<CanvasGroup>();
-        Assert.Equal(0, group.alpha);
-        var row = new GameObject("Row", typeof(RectTransform));
-        row.AddComponent<ElementPrefferedHeightRatio>().ratio = 0.2f;
-        row.AddComponent<ElementPrefferedWidthRatio>().ratio = 0.25f;
-        var bar = new GameObject("Guns").AddComponent<ScrollbarDefaultValue>();
-        bar.value = 0.7f;
-        var scroll = bar.GetComponent<Scrollbar>();
-
-        Run("wait 0.02");
-        Assert.Equal("Loading.", loading.text);
-        Assert.Equal("Still", still.text);
-        Assert.Null(still.GetComponent<TextSwapper>());
-        Assert.Equal(216, row.GetComponent<LayoutElement>().preferredHeight, 3);
-        Assert.Equal(480, row.GetComponent<LayoutElement>().preferredWidth, 3);
-        // The scrollbar is set again on the next two frames only.
-        var values = new List<float> { scroll.value };
-        scroll.value = 0.2f;
-        Run("wait 0.03");
-        values.Add(scroll.value);
-        scroll.value = 0.2f;
-        Run("wait 0.02");
-        values.Add(scroll.value);
-        Assert.Equal(new[] { 0.7f, 0.7f, 0.2f }, values);
-
-        var texts = new List<string>();
-        foreach (string wait in new[] { "0.2", "0.15", "0.3", "0.3" })
-        {
-            Run("wait " + wait);
-            texts.Add(loading.text);
-            if (texts.Count == 1)
-                Assert.InRange(group.alpha, 0.3f, 0.5f);
-        }
-        Assert.Equal(new[] { "Loading.", "Loading..", "Loading...", "Loading." }, texts);
-        Assert.Equal(1, group.alpha);
-        group.gameObject.SetActive(false);
-        group.gameObject.SetActive(true);
-        Assert.Equal(0, group.alpha);
-
-        var fill = new GameObject("HealthBar").AddComponent<Image>();
-        var progress = fill.gameObject.AddComponent<ProgressBarFilled>();
-        SetField(progress, "image", fill);
-        SetField(progress, "colorGrad", new Gradient());
-        progress.MaxValue = 50;
-        progress.CurrentValue = 20;
-        Assert.Equal(0.4f, fill.fillAmount, 4);
-        progress.CurrentValue = 80;
-        Assert.Equal(1, fill.fillAmount);
-        progress.CurrentValue = -5;
-        Assert.Equal(0, fill.fillAmount);
         NoExceptions();
     }
 }

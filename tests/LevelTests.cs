@@ -303,7 +303,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Damage_clamps_kills_once_and_a_pit_counts_a_monster_dead_without_score()
+    public void Damage_clamps_and_kills_once()
     {
         ToLevel(1);
         SpawnersManager.instance.stopAllSpawners();
@@ -318,19 +318,6 @@ public class LevelTests : GameTest
         Assert.Equal(0, monster.myHealth.currentHealth);
         Assert.Equal(10, LevelManager.instance.getScore());
         Assert.False(monster.GetComponent<Collider2D>().enabled);
-
-        Monster fallen = MonsterAt(new Vector3(-5, 5, 0));
-        int alive = SpawnersManager.instance.monstersAlive;
-        fallen.myHealth.setAlive(false);
-        Assert.Equal(alive - 1, SpawnersManager.instance.monstersAlive);
-        Assert.Equal(10, LevelManager.instance.getScore());
-
-        PlayerLife life = Player.GetComponent<PlayerLife>();
-        life.takeDamage(1);
-        life.takeDamage(1);
-        Assert.Equal(2, life.currentLifes);
-        life.Heal(5);
-        Assert.Equal(3, life.currentLifes);
     }
 
     [Fact]

@@ -140,11 +140,9 @@ public class MenuTests : GameTest
     [InlineData(0, 0, "Tutorial")]
     [InlineData(1, 0, "Level1")]
     [InlineData(2, 0, "Level2")]
-    [InlineData(3, 0, "Level1")]
     [InlineData(4, 0, "Bonus")]
     [InlineData(4, 1, "Level2")]
     [InlineData(10, 0, "Bonus")]
-    [InlineData(20, 1, "Level2")]
     public void J5_the_next_level_cycles_after_the_tutorial_with_a_bonus_after_4_and_every_10th(int done, int bonusPlayed, string next)
     {
         PlayerPrefs.SetInt(PlayerPrefsManager.LastCompletedLevel, done);

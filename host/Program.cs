@@ -120,7 +120,7 @@ public static class Program
     static void Drag(string path, Vector2 to)
     {
         GameObject go = Find(path);
-        PointerEventData data = new PointerEventData(null) { position = to };
+        PointerEventData data = new PointerEventData(null);
         foreach (IBeginDragHandler h in go.GetComponents<IBeginDragHandler>())
             Safely(() => h.OnBeginDrag(data));
         Engine.SetPointer(to);

@@ -74,30 +74,15 @@ namespace UnityEngine
         }
     }
 
-    // The engine's AddComponent reads m_Type0..m_Type2 and adds the types that are missing.
+    // AddComponent adds the type named here when the object lacks it.
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public Type m_Type1;
-        public Type m_Type2;
+        public readonly Type required;
 
-        public RequireComponent(Type requiredComponent)
+        public RequireComponent(Type required)
         {
-            m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
+            this.required = required;
         }
     }
 }

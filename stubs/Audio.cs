@@ -6,45 +6,29 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        private float clipLength;
-
-        private AudioClip()
+        AudioClip(float length)
         {
+            this.length = length;
         }
 
         // Seconds.
-        public float length
-        {
-            get { return clipLength; }
-        }
+        public float length { get; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            AudioClip clip = new AudioClip();
+            AudioClip clip = new AudioClip((float)lengthSamples / frequency);
             clip.name = name;
-            clip.clipLength = (float)lengthSamples / frequency;
             return clip;
         }
     }
 
     public class AudioSource : Behaviour
     {
-        private AudioClip currentClip;
-        private bool looping;
-        private bool playing;
-        private float startTime;
+        bool playing;
+        float startTime;
 
-        public AudioClip clip
-        {
-            get { return currentClip; }
-            set { currentClip = value; }
-        }
-
-        public bool loop
-        {
-            get { return looping; }
-            set { looping = value; }
-        }
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
 
         // True from Play until the clip's length has passed in unscaled time, or until Stop when
         // looping.
@@ -52,11 +36,9 @@ namespace UnityEngine
         {
             get
             {
-                if (!playing || currentClip == null)
-                {
+                if (!playing || clip == null)
                     return false;
-                }
-                return looping || Time.unscaledTime - startTime < currentClip.length;
+                return loop || Time.unscaledTime - startTime < clip.length;
             }
         }
 
@@ -64,15 +46,11 @@ namespace UnityEngine
         public void Play()
         {
             if (!isActiveAndEnabled)
-            {
                 return;
-            }
             playing = true;
             startTime = Time.unscaledTime;
-            if (currentClip != null)
-            {
-                Engine.Sounds.Add(currentClip);
-            }
+            if (clip != null)
+                Engine.Sounds.Add(clip);
         }
 
         public void Stop()
@@ -84,9 +62,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
             if (clip != null && isActiveAndEnabled)
-            {
                 Engine.Sounds.Add(clip);
-            }
         }
 
         // Disabling a source, or deactivating its object, stops it.
@@ -101,7 +77,7 @@ namespace UnityEngine.Audio
 {
     public class AudioMixer : Object
     {
-        private readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
 
         public bool SetFloat(string name, float value)
         {

@@ -11,74 +11,53 @@ namespace UnityEngine
     // written on each change.
     public static class PlayerPrefs
     {
-        private const string FileName = "playerprefs.json";
+        const string FileName = "playerprefs.json";
 
-        private static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions
+        static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions
         {
             WriteIndented = true,
             NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
         };
 
-        private static Store store;
+        static Store store;
 
-        private sealed class Store
+        sealed class Store
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
-        private static string FilePath
+        static string FilePath
         {
             get { return Path.Combine(Application.persistentDataPath, FileName); }
         }
 
-        private static Store Data
+        static Store Data
         {
             get
             {
                 if (store == null)
-                {
                     store = Load();
-                }
                 return store;
             }
         }
 
-        private static Store Load()
+        static Store Load()
         {
             string path = FilePath;
-            if (File.Exists(path))
-            {
-                try
-                {
-                    Store loaded = JsonSerializer.Deserialize<Store>(File.ReadAllText(path), jsonOptions);
-                    if (loaded != null)
-                    {
-                        loaded.Ints ??= new Dictionary<string, int>();
-                        loaded.Floats ??= new Dictionary<string, float>();
-                        loaded.Strings ??= new Dictionary<string, string>();
-                        return loaded;
-                    }
-                }
-                catch (Exception e) when (e is JsonException || e is IOException)
-                {
-                    Debug.LogWarning("PlayerPrefs: could not read " + path + ", starting empty");
-                }
-            }
-            return new Store();
+            if (!File.Exists(path))
+                return new Store();
+            return JsonSerializer.Deserialize<Store>(File.ReadAllText(path), jsonOptions);
         }
 
-        private static void Write()
+        static void Write()
         {
-            string path = FilePath;
-            string temp = path + ".tmp";
-            File.WriteAllText(temp, JsonSerializer.Serialize(Data, jsonOptions));
-            File.Move(temp, path, true);
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Data, jsonOptions));
         }
 
         // A key holds one type at a time, as in Unity.
-        private static void Forget(string key)
+        static void Forget(string key)
         {
             Data.Ints.Remove(key);
             Data.Floats.Remove(key);
@@ -166,22 +145,18 @@ namespace UnityEngine
             Write(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
         }
 
-        private static string Text(object message)
+        static string Text(object message)
         {
             return message == null ? "Null" : message.ToString();
         }
 
-        private static void Write(string condition, string stackTrace, LogType type)
+        static void Write(string condition, string stackTrace, LogType type)
         {
             string prefix = "";
             if (type == LogType.Warning)
-            {
                 prefix = "Warning: ";
-            }
             else if (type == LogType.Error || type == LogType.Exception)
-            {
                 prefix = "Error: ";
-            }
             Console.Out.WriteLine(prefix + condition);
             Application.RaiseLogMessage(condition, stackTrace, type);
         }
@@ -203,9 +178,7 @@ namespace UnityEngine
             {
                 string path = dataFolder;
                 if (string.IsNullOrEmpty(path))
-                {
                     path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
-                }
                 if (string.IsNullOrEmpty(path))
                 {
                     string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
@@ -230,9 +203,7 @@ namespace UnityEngine
         {
             LogCallback handler = logMessageReceived;
             if (handler != null)
-            {
                 handler(condition, stackTrace, type);
-            }
         }
     }
 
@@ -252,22 +223,18 @@ namespace UnityEngine
     public static class Input
     {
         internal static Touch[] current = new Touch[0];
-        internal static Vector3 mouse;
 
         public static Touch[] touches
         {
             get { return (Touch[])current.Clone(); }
         }
 
-        public static Vector3 mousePosition
-        {
-            get { return mouse; }
-        }
+        public static Vector3 mousePosition { get; internal set; }
 
         internal static void ResetState()
         {
             current = new Touch[0];
-            mouse = Vector3.zero;
+            mousePosition = Vector3.zero;
         }
     }
 }

@@ -185,7 +185,7 @@ namespace UnityEngine
             set
             {
                 if (!Engine.Tags.Contains(value))
-                    throw new UnityException("Tag: " + value + " is not defined.");
+                    throw new UnityException("No tag named " + value + " is declared");
                 tagValue = value;
             }
         }
@@ -225,11 +225,8 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (needed != null && !needed.IsAbstract && GetComponent(needed) == null)
-                        AddComponent(needed);
-                }
+                if (!req.required.IsAbstract && GetComponent(req.required) == null)
+                    AddComponent(req.required);
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
@@ -428,7 +425,7 @@ namespace UnityEngine
         {
             if (!go.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine on " + name + ": its object is inactive, so the coroutine does not run");
                 return null;
             }
             return Engine.StartRoutine(this, routine);

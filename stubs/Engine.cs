@@ -136,7 +136,7 @@ namespace UnityEngine
 
         public static void SetPointer(Vector3 position)
         {
-            Input.mouse = position;
+            Input.mousePosition = position;
         }
 
         /// <summary>
@@ -194,9 +194,9 @@ namespace UnityEngine
             {
                 fixedTime -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                Physics2D.Step(Time.fixedDeltaTime);
                 foreach (MonoBehaviour mb in Running())
                     Send(mb, "FixedUpdate");
+                Physics2D.Step(Time.fixedDeltaTime);
                 Time.deltaTime = scaled;
             }
 
@@ -425,7 +425,7 @@ namespace UnityEngine
             }
             else if (target is Transform)
             {
-                Debug.LogError("Destroying the transform component is not permitted.");
+                Debug.LogError("Destroy on " + target.name + "'s Transform: a Transform goes only with its GameObject");
             }
             else if (target is Component c)
             {
@@ -565,7 +565,7 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(c.GetType(), method);
             if (m == null)
-                Debug.LogError("Trying to Invoke method: " + c.GetType().Name + "." + method + " couldn't be called.");
+                Debug.LogError("Invoke: " + c.GetType().Name + " has no method " + method);
             else
                 Call(c, m, arg);
         }
@@ -676,7 +676,7 @@ namespace UnityEngine
         {
             if (!builders.TryGetValue(name, out Action build))
             {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+                Debug.LogError("LoadScene: no scene named " + name + " is registered");
                 return;
             }
             if (!additive)
@@ -877,8 +877,6 @@ namespace UnityEngine
                     f.SetValue(copy, Copy(f.GetValue(value), map, script));
                 return copy;
             }
-            if (t.IsGenericType && (value is IDictionary || t.GetGenericTypeDefinition() == typeof(HashSet<>)))
-                return Activator.CreateInstance(t, value);
             return value;
         }
     }

@@ -4,32 +4,18 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
+using GooglePlayGames;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface ILocalUser
-    {
-        string userName { get; }
-        string id { get; }
-        bool underage { get; }
-        bool authenticated { get; }
-
-        void Authenticate(Action<bool> callback);
-    }
-
-    public interface ISocialPlatform
-    {
-        ILocalUser localUser { get; }
-
-        void ReportScore(long score, string board, Action<bool> callback);
-
-        void ShowLeaderboardUI();
-    }
-
     // The player of this machine: signing in always works and names them after the system user.
-    internal sealed class LocalUser : ILocalUser
+    public sealed class LocalUser
     {
+        internal LocalUser()
+        {
+        }
+
         public string userName { get; private set; } = "";
         public string id { get; private set; } = "";
         public bool underage { get { return false; } }
@@ -39,55 +25,13 @@ namespace UnityEngine.SocialPlatforms
         {
             string name = Environment.UserName;
             if (string.IsNullOrEmpty(name))
-            {
                 name = "Player";
-            }
             userName = name;
             byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(name));
             id = "local-" + Convert.ToHexString(hash, 0, 8).ToLowerInvariant();
             authenticated = true;
             if (callback != null)
-            {
                 callback(true);
-            }
-        }
-    }
-
-    // Unity's default platform before any other is activated; also serves as Play Games' backend here.
-    internal sealed class LocalPlatform : ISocialPlatform
-    {
-        private readonly LocalUser user = new LocalUser();
-        private readonly SortedDictionary<string, long> bestScores = new SortedDictionary<string, long>(StringComparer.Ordinal);
-
-        public ILocalUser localUser
-        {
-            get { return user; }
-        }
-
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            long best;
-            if (!bestScores.TryGetValue(board, out best) || score > best)
-            {
-                bestScores[board] = score;
-            }
-            if (callback != null)
-            {
-                callback(true);
-            }
-        }
-
-        public void ShowLeaderboardUI()
-        {
-            if (bestScores.Count == 0)
-            {
-                Debug.Log("Leaderboards: no scores yet");
-                return;
-            }
-            foreach (KeyValuePair<string, long> board in bestScores)
-            {
-                Debug.Log("Leaderboard " + board.Key + ": " + board.Value);
-            }
         }
     }
 }
@@ -96,15 +40,15 @@ namespace UnityEngine
 {
     public static class Social
     {
-        private static ISocialPlatform active = new LocalPlatform();
+        // Unity's default platform, local too, until Play Games is activated.
+        static PlayGamesPlatform active = new PlayGamesPlatform();
 
-        public static ISocialPlatform Active
+        public static PlayGamesPlatform Active
         {
-            get { return active; }
-            set { active = value ?? new LocalPlatform(); }
+            set { active = value; }
         }
 
-        public static ILocalUser localUser
+        public static LocalUser localUser
         {
             get { return active.localUser; }
         }
@@ -121,7 +65,7 @@ namespace UnityEngine
 
         internal static void ResetState()
         {
-            active = new LocalPlatform();
+            active = new PlayGamesPlatform();
         }
     }
 }
@@ -130,26 +74,21 @@ namespace GooglePlayGames.BasicApi
 {
     public sealed class PlayGamesClientConfiguration
     {
-        internal readonly string permissionRationale;
-
-        private PlayGamesClientConfiguration(string permissionRationale)
+        PlayGamesClientConfiguration()
         {
-            this.permissionRationale = permissionRationale;
         }
 
         public sealed class Builder
         {
-            private string rationale = "";
-
+            // The local service asks for no permission, so the rationale is not kept.
             public Builder WithPermissionRationale(string rationale)
             {
-                this.rationale = rationale ?? "";
                 return this;
             }
 
             public PlayGamesClientConfiguration Build()
             {
-                return new PlayGamesClientConfiguration(rationale);
+                return new PlayGamesClientConfiguration();
             }
         }
     }
@@ -159,14 +98,14 @@ namespace GooglePlayGames
 {
     using GooglePlayGames.BasicApi;
 
-    public sealed class PlayGamesPlatform : ISocialPlatform
+    // The games service is played on this machine: a local player and local leaderboards.
+    public sealed class PlayGamesPlatform
     {
-        private static PlayGamesPlatform instance;
+        static PlayGamesPlatform instance;
 
-        // The games service is played on this machine: a local player and local leaderboards.
-        private readonly LocalPlatform service = new LocalPlatform();
+        readonly SortedDictionary<string, long> bestScores = new SortedDictionary<string, long>(StringComparer.Ordinal);
 
-        private PlayGamesPlatform()
+        internal PlayGamesPlatform()
         {
         }
 
@@ -175,21 +114,17 @@ namespace GooglePlayGames
             get
             {
                 if (instance == null)
-                {
                     instance = new PlayGamesPlatform();
-                }
                 return instance;
             }
         }
 
-        // The local service asks for no permission, so the configuration changes nothing. A second call
-        // keeps the platform already made, and with it the signed-in player.
+        // The configuration changes nothing (see the builder). A second call keeps the platform already
+        // made, and with it the signed-in player.
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
             if (instance == null)
-            {
                 instance = new PlayGamesPlatform();
-            }
         }
 
         public static PlayGamesPlatform Activate()
@@ -198,24 +133,31 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        public ILocalUser localUser
-        {
-            get { return service.localUser; }
-        }
+        public LocalUser localUser { get; } = new LocalUser();
 
         public bool IsAuthenticated()
         {
-            return service.localUser.authenticated;
+            return localUser.authenticated;
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            service.ReportScore(score, board, callback);
+            long best;
+            if (!bestScores.TryGetValue(board, out best) || score > best)
+                bestScores[board] = score;
+            if (callback != null)
+                callback(true);
         }
 
         public void ShowLeaderboardUI()
         {
-            service.ShowLeaderboardUI();
+            if (bestScores.Count == 0)
+            {
+                UnityEngine.Debug.Log("Leaderboards: no scores yet");
+                return;
+            }
+            foreach (KeyValuePair<string, long> board in bestScores)
+                UnityEngine.Debug.Log("Leaderboard " + board.Key + ": " + board.Value);
         }
 
         internal static void ResetState()

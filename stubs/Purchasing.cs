@@ -1,11 +1,8 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing, UnityEngine.Purchasing.Security): a store that lists the
-// configured products and takes no payment, and a receipt validator that checks receipts against store keys.
+// configured products and takes no payment, and a receipt validator that refuses every receipt.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Text;
-using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
@@ -60,9 +57,9 @@ namespace UnityEngine.Purchasing
 
     public sealed class StandardPurchasingModule
     {
-        private static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
+        static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
 
-        private StandardPurchasingModule()
+        StandardPurchasingModule()
         {
         }
 
@@ -75,14 +72,12 @@ namespace UnityEngine.Purchasing
     // Store-specific product ids, keyed by store name.
     public sealed class IDs : IEnumerable<KeyValuePair<string, string>>
     {
-        private readonly Dictionary<string, string> idByStore = new Dictionary<string, string>();
+        readonly Dictionary<string, string> idByStore = new Dictionary<string, string>();
 
         public void Add(string id, params string[] stores)
         {
             foreach (string store in stores)
-            {
                 idByStore[store] = id;
-            }
         }
 
         internal string IdFor(string store, string fallback)
@@ -106,7 +101,7 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> definitions = new List<ProductDefinition>();
 
-        private ConfigurationBuilder()
+        ConfigurationBuilder()
         {
         }
 
@@ -133,8 +128,8 @@ namespace UnityEngine.Purchasing
             this.storeSpecificId = storeSpecificId;
         }
 
-        public string id { get; private set; }
-        public string storeSpecificId { get; private set; }
+        public string id { get; }
+        public string storeSpecificId { get; }
     }
 
     public sealed class Product
@@ -144,7 +139,7 @@ namespace UnityEngine.Purchasing
             this.definition = definition;
         }
 
-        public ProductDefinition definition { get; private set; }
+        public ProductDefinition definition { get; }
 
         public bool availableToPurchase
         {
@@ -157,7 +152,7 @@ namespace UnityEngine.Purchasing
 
     public sealed class ProductCollection
     {
-        private readonly List<Product> products;
+        readonly List<Product> products;
 
         internal ProductCollection(List<Product> products)
         {
@@ -177,7 +172,7 @@ namespace UnityEngine.Purchasing
             this.purchasedProduct = purchasedProduct;
         }
 
-        public Product purchasedProduct { get; private set; }
+        public Product purchasedProduct { get; }
     }
 
     public static class UnityPurchasing
@@ -185,9 +180,7 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             if (listener == null)
-            {
                 throw new ArgumentNullException(nameof(listener));
-            }
             List<Product> products = builder.definitions.ConvertAll(d => new Product(d));
             listener.OnInitialized(new StoreController(listener, new ProductCollection(products)), new ExtensionProvider());
         }
@@ -196,7 +189,7 @@ namespace UnityEngine.Purchasing
     // No payment can be made on the stand-in device: every purchase is declined.
     internal sealed class StoreController : IStoreController
     {
-        private readonly IStoreListener listener;
+        readonly IStoreListener listener;
 
         internal StoreController(IStoreListener listener, ProductCollection products)
         {
@@ -204,14 +197,12 @@ namespace UnityEngine.Purchasing
             this.products = products;
         }
 
-        public ProductCollection products { get; private set; }
+        public ProductCollection products { get; }
 
         public void InitiatePurchase(Product product)
         {
             if (product == null)
-            {
                 throw new ArgumentNullException(nameof(product));
-            }
             listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
         }
     }
@@ -255,90 +246,16 @@ namespace UnityEngine.Purchasing.Security
         }
     }
 
-    internal sealed class GooglePlayReceipt : IPurchaseReceipt
-    {
-        internal GooglePlayReceipt(string productID, DateTime purchaseDate, string transactionID)
-        {
-            this.productID = productID;
-            this.purchaseDate = purchaseDate;
-            this.transactionID = transactionID;
-        }
-
-        public string productID { get; private set; }
-        public DateTime purchaseDate { get; private set; }
-        public string transactionID { get; private set; }
-    }
-
     public sealed class CrossPlatformValidator
     {
-        private readonly byte[] googlePublicKey;
-        private readonly byte[] appleRootCert;
-        private readonly string bundleId;
-
         public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string bundleId)
         {
-            this.googlePublicKey = googlePublicKey == null ? new byte[0] : (byte[])googlePublicKey.Clone();
-            this.appleRootCert = appleRootCert == null ? new byte[0] : (byte[])appleRootCert.Clone();
-            this.bundleId = bundleId;
         }
 
-        // A Unity IAP receipt: {"Store": ..., "TransactionID": ..., "Payload": ...}. Anything that is not a
-        // receipt signed with the store's key throws IAPSecurityException.
+        // No store key ships (see the tangles above), so no receipt can be checked: every one is refused.
         public IPurchaseReceipt[] Validate(string receipt)
         {
-            try
-            {
-                using (JsonDocument document = JsonDocument.Parse(receipt))
-                {
-                    string store = document.RootElement.GetProperty("Store").GetString();
-                    string payload = document.RootElement.GetProperty("Payload").GetString();
-                    if (store == GooglePlay.Name)
-                    {
-                        return new IPurchaseReceipt[] { ValidateGooglePlay(payload) };
-                    }
-                    if (store == AppleAppStore.Name)
-                    {
-                        throw new IAPSecurityException(appleRootCert.Length == 0
-                            ? "No Apple root certificate: the receipt cannot be checked"
-                            : "Apple receipts are not checked by this stand-in");
-                    }
-                    throw new IAPSecurityException("Unknown store: " + store);
-                }
-            }
-            catch (Exception e) when (!(e is IAPSecurityException))
-            {
-                throw new IAPSecurityException("Invalid receipt: " + e.Message);
-            }
-        }
-
-        // Payload: {"json": purchase data, "signature": base64 SHA1withRSA signature of that data}.
-        private IPurchaseReceipt ValidateGooglePlay(string payload)
-        {
-            if (googlePublicKey.Length == 0)
-            {
-                throw new IAPSecurityException("No Google Play public key: the receipt cannot be checked");
-            }
-            using (JsonDocument document = JsonDocument.Parse(payload))
-            using (RSA rsa = RSA.Create())
-            {
-                string json = document.RootElement.GetProperty("json").GetString();
-                byte[] signature = Convert.FromBase64String(document.RootElement.GetProperty("signature").GetString());
-                rsa.ImportSubjectPublicKeyInfo(googlePublicKey, out _);
-                if (!rsa.VerifyData(Encoding.UTF8.GetBytes(json), signature, HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1))
-                {
-                    throw new IAPSecurityException("Bad Google Play signature");
-                }
-                using (JsonDocument purchase = JsonDocument.Parse(json))
-                {
-                    JsonElement data = purchase.RootElement;
-                    if (data.GetProperty("packageName").GetString() != bundleId)
-                    {
-                        throw new IAPSecurityException("Receipt is for another app");
-                    }
-                    DateTime date = DateTimeOffset.FromUnixTimeMilliseconds(data.GetProperty("purchaseTime").GetInt64()).UtcDateTime;
-                    return new GooglePlayReceipt(data.GetProperty("productId").GetString(), date, data.GetProperty("orderId").GetString());
-                }
-            }
+            throw new IAPSecurityException("No store key: the receipt cannot be checked");
         }
     }
 }

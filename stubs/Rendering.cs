@@ -9,16 +9,9 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private bool rendererEnabled = true;
-        private string layerName = "Default";
-        private int layerId;
-        private int order;
+        string layerName = "Default";
 
-        public bool enabled
-        {
-            get { return rendererEnabled; }
-            set { rendererEnabled = value; }
-        }
+        public bool enabled { get; set; } = true;
 
         public string sortingLayerName
         {
@@ -26,53 +19,20 @@ namespace UnityEngine
             set
             {
                 layerName = value;
-                layerId = SortingLayer.NameToID(value);
+                sortingLayerID = SortingLayer.NameToID(value);
             }
         }
 
-        public int sortingLayerID
-        {
-            get { return layerId; }
-            set { layerId = value; }
-        }
-
-        public int sortingOrder
-        {
-            get { return order; }
-            set { order = value; }
-        }
+        public int sortingLayerID { get; set; }
+        public int sortingOrder { get; set; }
     }
 
     public class SpriteRenderer : Renderer
     {
-        private Sprite currentSprite;
-        private Color currentColor = Color.white;
-        private bool flippedX;
-        private bool flippedY;
-
-        public Sprite sprite
-        {
-            get { return currentSprite; }
-            set { currentSprite = value; }
-        }
-
-        public Color color
-        {
-            get { return currentColor; }
-            set { currentColor = value; }
-        }
-
-        public bool flipX
-        {
-            get { return flippedX; }
-            set { flippedX = value; }
-        }
-
-        public bool flipY
-        {
-            get { return flippedY; }
-            set { flippedY = value; }
-        }
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
     }
 
     public class LineRenderer : Renderer
@@ -81,27 +41,18 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
-        private readonly int textureWidth;
-        private readonly int textureHeight;
         // Row by row from the bottom row up, as Unity stores them.
-        private readonly Color[] pixels;
+        readonly Color[] pixels;
 
         public Texture2D(int width, int height)
         {
-            textureWidth = width;
-            textureHeight = height;
+            this.width = width;
+            this.height = height;
             pixels = new Color[width * height];
         }
 
-        public int width
-        {
-            get { return textureWidth; }
-        }
-
-        public int height
-        {
-            get { return textureHeight; }
-        }
+        public int width { get; }
+        public int height { get; }
 
         // Coordinates outside the texture are clamped to its edge (Unity's default wrap mode).
         public Color GetPixel(int x, int y)
@@ -122,9 +73,7 @@ namespace UnityEngine
         public void SetPixels(Color[] colors)
         {
             if (colors == null || colors.Length < pixels.Length)
-            {
                 throw new ArgumentException("SetPixels needs " + pixels.Length + " colors.");
-            }
             Array.Copy(colors, pixels, pixels.Length);
         }
 
@@ -135,14 +84,14 @@ namespace UnityEngine
 
         public byte[] EncodeToJPG(int quality = 75)
         {
-            byte[] rgb = new byte[textureWidth * textureHeight * 3];
+            byte[] rgb = new byte[width * height * 3];
             int i = 0;
             // JPEG rows run from the top down.
-            for (int y = textureHeight - 1; y >= 0; y--)
+            for (int y = height - 1; y >= 0; y--)
             {
-                for (int x = 0; x < textureWidth; x++)
+                for (int x = 0; x < width; x++)
                 {
-                    Color c = pixels[y * textureWidth + x];
+                    Color c = pixels[y * width + x];
                     rgb[i++] = ToByte(c.r);
                     rgb[i++] = ToByte(c.g);
                     rgb[i++] = ToByte(c.b);
@@ -151,19 +100,19 @@ namespace UnityEngine
             using (MemoryStream stream = new MemoryStream())
             {
                 ImageWriter writer = new ImageWriter();
-                writer.WriteJpg(rgb, textureWidth, textureHeight, ColorComponents.RedGreenBlue, stream, quality);
+                writer.WriteJpg(rgb, width, height, ColorComponents.RedGreenBlue, stream, quality);
                 return stream.ToArray();
             }
         }
 
-        private int Index(int x, int y)
+        int Index(int x, int y)
         {
-            x = Math.Clamp(x, 0, textureWidth - 1);
-            y = Math.Clamp(y, 0, textureHeight - 1);
-            return y * textureWidth + x;
+            x = Math.Clamp(x, 0, width - 1);
+            y = Math.Clamp(y, 0, height - 1);
+            return y * width + x;
         }
 
-        private static byte ToByte(float value)
+        static byte ToByte(float value)
         {
             return (byte)Math.Round(Math.Clamp(value, 0f, 1f) * 255f);
         }
@@ -171,43 +120,25 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        private Texture2D spriteTexture;
-        private Rect spriteRect;
-        private float spritePixelsPerUnit;
-
-        private Sprite()
+        Sprite(Texture2D texture, Rect rect, float pixelsPerUnit)
         {
+            this.texture = texture;
+            this.rect = rect;
+            this.pixelsPerUnit = pixelsPerUnit;
         }
 
-        public Texture2D texture
-        {
-            get { return spriteTexture; }
-        }
-
-        public Rect rect
-        {
-            get { return spriteRect; }
-        }
-
-        public float pixelsPerUnit
-        {
-            get { return spritePixelsPerUnit; }
-        }
+        public Texture2D texture { get; }
+        public Rect rect { get; }
+        public float pixelsPerUnit { get; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
-            Sprite sprite = new Sprite();
-            sprite.spriteTexture = texture;
-            sprite.spriteRect = rect;
-            sprite.spritePixelsPerUnit = pixelsPerUnit;
-            return sprite;
+            return new Sprite(texture, rect, pixelsPerUnit);
         }
     }
 
     public class Camera : Behaviour
     {
-        private bool isOrthographic;
-        private float size = 5f;
 
         // The first enabled camera on an active object tagged MainCamera, or null.
         public static Camera main
@@ -217,33 +148,21 @@ namespace UnityEngine
                 foreach (Camera camera in FindObjectsOfType<Camera>())
                 {
                     if (camera.isActiveAndEnabled && camera.CompareTag("MainCamera"))
-                    {
                         return camera;
-                    }
                 }
                 return null;
             }
         }
 
-        public bool orthographic
-        {
-            get { return isOrthographic; }
-            set { isOrthographic = value; }
-        }
-
         // Half the view's height in world units.
-        public float orthographicSize
-        {
-            get { return size; }
-            set { size = value; }
-        }
+        public float orthographicSize { get; set; } = 5f;
 
         // Screen pixels (0,0 bottom-left, Screen.width x Screen.height) to the world, through an
         // orthographic view centred on the camera; z is the distance in front of the camera.
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float halfHeight = size;
-            float halfWidth = size * Screen.width / Screen.height;
+            float halfHeight = orthographicSize;
+            float halfWidth = orthographicSize * Screen.width / Screen.height;
             float x = (position.x / Screen.width * 2f - 1f) * halfWidth;
             float y = (position.y / Screen.height * 2f - 1f) * halfHeight;
             Transform t = transform;
@@ -253,16 +172,11 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private float playSpeed = 1f;
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         // A trigger stays set until a state machine uses it; this stand-in has none.
-        private readonly HashSet<string> triggers = new HashSet<string>();
+        readonly HashSet<string> triggers = new HashSet<string>();
 
-        public float speed
-        {
-            get { return playSpeed; }
-            set { playSpeed = value; }
-        }
+        public float speed { get; set; } = 1f;
 
         public void SetTrigger(string name)
         {
@@ -273,31 +187,19 @@ namespace UnityEngine
         {
             floats[name] = value;
         }
-
-        public float GetFloat(string name)
-        {
-            float value;
-            floats.TryGetValue(name, out value);
-            return value;
-        }
     }
 
     public class ParticleSystem : Component
     {
-        // Seconds the system stays alive after it is enabled (Unity's default duration is 5).
-        private float lifetime = 5f;
-        private bool running;
-        private float startTime;
+        bool running;
+        float startTime;
 
-        public float duration
-        {
-            get { return lifetime; }
-            set { lifetime = value; }
-        }
+        // Seconds the system stays alive after it is enabled (Unity's default duration is 5).
+        public float duration { get; set; } = 5f;
 
         public bool IsAlive()
         {
-            return running && Time.time - startTime < lifetime;
+            return running && Time.time - startTime < duration;
         }
 
         internal override void OnEngineEnable()

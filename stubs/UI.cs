@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
-        private float groupAlpha = 1f;
+        float groupAlpha = 1f;
 
         // Kept within 0..1.
         public float alpha
@@ -22,18 +22,12 @@ namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
     {
-        private Color graphicColor = Color.white;
-
-        public Color color
-        {
-            get { return graphicColor; }
-            set { graphicColor = value; }
-        }
+        public Color color { get; set; } = Color.white;
     }
 
     public class Text : Graphic
     {
-        private string content = "";
+        string content = "";
 
         // Never null: setting null stores "".
         public string text
@@ -53,21 +47,15 @@ namespace UnityEngine.UI
             Filled
         }
 
-        private Sprite baseSprite;
-        private Sprite replacement;
-        private float fill = 1f;
-        private Type imageType = Type.Simple;
+        Sprite replacement;
+        float fill = 1f;
 
-        public Sprite sprite
-        {
-            get { return baseSprite; }
-            set { baseSprite = value; }
-        }
+        public Sprite sprite { get; set; }
 
         // The sprite shown: the override when one is set, else sprite.
         public Sprite overrideSprite
         {
-            get { return replacement != null ? replacement : baseSprite; }
+            get { return replacement != null ? replacement : sprite; }
             set { replacement = value; }
         }
 
@@ -78,29 +66,17 @@ namespace UnityEngine.UI
             set { fill = Mathf.Clamp01(value); }
         }
 
-        public Type type
-        {
-            get { return imageType; }
-            set { imageType = value; }
-        }
+        public Type type { get; set; }
     }
 
     public class Selectable : Behaviour
     {
-        private bool isInteractable = true;
-        private Image targetImage;
+        public bool interactable { get; set; } = true;
 
-        public bool interactable
-        {
-            get { return isInteractable; }
-            set { isInteractable = value; }
-        }
-
-        // The Image set here, else the Image on the same object.
+        // The Image on the same object.
         public Image image
         {
-            get { return targetImage != null ? targetImage : GetComponent<Image>(); }
-            set { targetImage = value; }
+            get { return GetComponent<Image>(); }
         }
     }
 
@@ -110,12 +86,7 @@ namespace UnityEngine.UI
         {
         }
 
-        private readonly ButtonClickedEvent clicked = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return clicked; }
-        }
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class Slider : Selectable
@@ -124,10 +95,9 @@ namespace UnityEngine.UI
         {
         }
 
-        private float min;
-        private float max = 1f;
-        private float current;
-        private readonly SliderEvent changed = new SliderEvent();
+        float min;
+        float max = 1f;
+        float current;
 
         public float minValue
         {
@@ -156,26 +126,21 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        public SliderEvent onValueChanged
-        {
-            get { return changed; }
-        }
+        public SliderEvent onValueChanged { get; } = new SliderEvent();
 
-        private void Set(float input)
+        void Set(float input)
         {
             float clamped = Mathf.Clamp(input, min, max);
             if (clamped == current)
-            {
                 return;
-            }
             current = clamped;
-            changed.Invoke(current);
+            onValueChanged.Invoke(current);
         }
     }
 
     public class Scrollbar : Selectable
     {
-        private float current;
+        float current;
 
         // Kept within 0..1.
         public float value
@@ -187,21 +152,9 @@ namespace UnityEngine.UI
 
     public class LayoutElement : Behaviour
     {
-        private float width = -1f;
-        private float height = -1f;
-
         // -1 means not set, as in Unity.
-        public float preferredWidth
-        {
-            get { return width; }
-            set { width = value; }
-        }
-
-        public float preferredHeight
-        {
-            get { return height; }
-            set { height = value; }
-        }
+        public float preferredWidth { get; set; } = -1f;
+        public float preferredHeight { get; set; } = -1f;
     }
 }
 
@@ -232,9 +185,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        // The pointer's screen position in pixels.
-        public Vector2 position { get; set; }
-
         public PointerEventData(EventSystem eventSystem)
         {
         }

@@ -57,10 +57,10 @@ public class LevelTests : GameTest
         Assert.InRange(Player.transform.position.x, 2, 8);
         Assert.InRange(Player.transform.position.y, -0.1f, 0.1f);
         Run("untouch 1", "touch 2 1400 500", "touch 2 1400 600", "wait 0.5");
-        Assert.Equal(0f, Vector3.Distance(Vector3.up, Player.transform.up), 3);
+        Assert.Equal(0f, (Vector3.up - Player.transform.up).magnitude, 3);
         Assert.Contains(Find<Transform>("PoolsManager/Bullet").GetComponentsInChildren<Bullet>(), b => b.transform.position.y > 1);
         Run("touch 2 1300 500", "wait 0.1");
-        Assert.Equal(0f, Vector3.Distance(new Vector3(-1, 0, 0), Player.transform.up), 3);
+        Assert.Equal(0f, (new Vector3(-1, 0, 0) - Player.transform.up).magnitude, 3);
     }
 
     [Fact]
@@ -312,7 +312,7 @@ public class LevelTests : GameTest
         Assert.Equal(50, monster.myHealth.currentHealth);
         monster.TakeDamage(30, false);
         Assert.Equal(20, monster.myHealth.currentHealth);
-        Assert.Equal(0.4f, monster.anim.GetFloat("Health"), 3);
+        Assert.Equal(0.4f, monster.myHealth.healthBar.GetComponent<Image>().fillAmount, 3);
         monster.TakeDamage(100);
         monster.TakeDamage(100);
         Assert.Equal(0, monster.myHealth.currentHealth);

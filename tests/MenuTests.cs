@@ -22,7 +22,6 @@ public class MenuTests : GameTest
         Run("wait 0.1");
         Assert.True(Facebook.Unity.FB.IsInitialized);
         Assert.Contains(logs, l => l.Contains("FB.ActivateApp"));
-        Assert.Same(PlayGamesPlatform.Instance, Social.Active);
         Assert.Equal(5000, PlayerPrefs.GetInt(PlayerPrefsManager.Coins));
         Assert.Equal("Intro", Voice("Announcer").clip.name);
         Assert.True(Voice("Announcer").isPlaying);

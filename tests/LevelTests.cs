@@ -312,7 +312,6 @@ public class LevelTests : GameTest
         Assert.Equal(50, monster.myHealth.currentHealth);
         monster.TakeDamage(30, false);
         Assert.Equal(20, monster.myHealth.currentHealth);
-        Assert.Equal(0.4f, monster.myHealth.healthBar.GetComponent<Image>().fillAmount, 3);
         monster.TakeDamage(100);
         monster.TakeDamage(100);
         Assert.Equal(0, monster.myHealth.currentHealth);

@@ -104,6 +104,7 @@ public class BadgePanel : MonoBehaviour
         CustomConsole.instance.Log("test1");
         string path = Application.persistentDataPath+"/CurrentLevel.jpg";
         System.IO.File.WriteAllBytes (path, tex.EncodeToJPG());
+        Destroy(tex);
         int levelCompleted = PlayerPrefs.GetInt(PlayerPrefsManager.LastCompletedLevel);
         string message = string.Format("I'm currently level {0} in Carnage TV! #CarnageTV",  levelCompleted.ToString());
         CustomConsole.instance.Log("test2");

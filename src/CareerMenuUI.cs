@@ -16,7 +16,7 @@ public class CareerMenuUI : MonoBehaviour
     [SerializeField] private Button btn_boost;
     [SerializeField] private Text txtBoostTime;
     /// <summary>
-    /// One enumerator is made once in Start and restarted in refresh.
+    /// A new enumerator is made at each refresh, after the running one is stopped.
     /// </summary>
     IEnumerator boostTimeCoroutine;
     [SerializeField] private GameObject rateOurAppGO;
@@ -71,6 +71,7 @@ public class CareerMenuUI : MonoBehaviour
         bool boostPresent = GameManager.instance.lastRewardedAdWatched + 1800 < Time.time;
         btn_boost.interactable = boostPresent;
         StopCoroutine(boostTimeCoroutine);
+        boostTimeCoroutine = displayBoostTime();
         StartCoroutine(boostTimeCoroutine);
     }
 

@@ -4,12 +4,11 @@ using UnityEngine.Events;
 
 public class EventsManager : MonoBehaviour
 {
-    Dictionary<string, UnityEvent> eventDictionary;
+    Dictionary<string, UnityEvent> eventDictionary = new Dictionary<string, UnityEvent>();
 
     static EventsManager eventsManager;
     /// <summary>
-    /// The dictionary is created only when the manager is first found, so a manager reached any
-    /// other way has none.
+    /// The dictionary is made anew when the manager is first found.
     /// </summary>
     static EventsManager instance
     {

@@ -166,6 +166,7 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     void displayResults()
     {
+        EventsManager.RemoveListner("LoadingPanelClosed", displayResults);
         EventsManager.TriggerEvent("DisplayingResults");
 
         CANVAS_Results.Display(true);

@@ -23,7 +23,7 @@ public class Pit : MonoBehaviour
 			auxObject.transform.SetParent (transform);
 				
 			//set position and position around the first position
-			auxObject.transform.localPosition = new Vector3 (Mathf.Cos (theta) * radiusY, Mathf.Sin (theta) * radiusX, 0);
+			auxObject.transform.localPosition = new Vector3 (Mathf.Cos (theta) * radiusX, Mathf.Sin (theta) * radiusY, 0);
 		}
     }
 }

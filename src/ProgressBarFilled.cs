@@ -33,8 +33,8 @@ public class ProgressBarFilled : MonoBehaviour
     }
 
     private void refreshBar(){  
-        // With maxValue 0 this divides by zero.
-        float newFill = currentValue / maxValue;
+        // With maxValue 0 the bar is empty.
+        float newFill = maxValue > 0 ? currentValue / maxValue : 0;
         
 		if (text)
     		text.text = ((int)currentValue).ToString();

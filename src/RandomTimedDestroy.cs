@@ -47,6 +47,11 @@ public class RandomTimedDestroy : MonoBehaviour
         this.audioSourceMode = _audioSourceMode;
         this.disableOnly = _disableOnly;
         this.startTimerOn = _startTimerOn;
+        // Awake has already run on a component added at run time: the timer starts again with these settings.
+        if (_startTimerOn == StartTimerOn.Call)
+            started = false;
+        else
+            startTimer();
     }
 
 	// Use this for initialization

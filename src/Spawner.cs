@@ -76,6 +76,9 @@ public class Spawner : MonoBehaviour
 
 	public void addMonsters(int value){
 		this.amount += value;
+		// A spawner that finished and turned itself off spawns again.
+		if (this.completed)
+			this.enabled = true;
 		this.completed = false;
 		// Clears the global flag so the level cannot complete before the new monsters spawn.
 		SpawnersManager.instance.allSpawnersDone = false;

@@ -447,15 +447,21 @@ public class ItemTests : GameTest
         both.GetComponent<AudioSource>().Play();
         GameObject call = Timed(0, 0, false, true, false, On.Call, 0.3f);
         GameObject flash = Timed(0.1f, 0.1f, false, false, true, On.Enable);
+        // Added at run time, then set up: Awake has run already, the new settings still hold.
+        GameObject late = new GameObject("Late");
+        late.AddComponent<RandomTimedDestroy>().Init(0.35f, 0.35f, false, false, false, On.Awake);
+        GameObject lateCall = new GameObject("LateCall");
+        lateCall.AddComponent<RandomTimedDestroy>().Init(0, 0, false, false, false, On.Call);
 
         Run("wait 0.25");
-        Assert.True(awake && start && particles && both && call && flash);
+        Assert.True(awake && start && particles && both && call && flash && late && lateCall);
         Assert.False(flash.activeSelf);
         flash.SetActive(true);
         Run("wait 0.05");
         Assert.True(awake && flash.activeSelf);
         Run("wait 0.15");
-        Assert.False(awake || flash.activeSelf);
+        Assert.False(awake || flash.activeSelf || late);
+        Assert.True(lateCall);
         Assert.True(start && particles && flash);
         Run("wait 0.25");
         Assert.False(start || particles);

@@ -234,6 +234,11 @@ public class LevelTests : GameTest
         Assert.Equal(1, Find<CanvasGroup>("Results/Panel/Shop").alpha);
         Social.ShowLeaderboardUI();
         Assert.Contains("Leaderboard LEADERBOARD_ID: 130", logs);
+        // Results asked for again open the panel once (1.6 s), not once more for each earlier closing.
+        Run("click HUD/Pause", "click PauseMenu/Results", "wait 2.5");
+        Assert.True(GameObject.Find("Loading/Panel"));
+        Run("wait 4");
+        Assert.Null(GameObject.Find("Loading/Panel"));
         Run("click Results/Panel/Shop", "wait 0.1");
         Assert.Equal(new[] { "CareerMenu" }, Engine.LoadedScenes);
     }
@@ -359,5 +364,10 @@ public class LevelTests : GameTest
         foreach (Monster m in Monsters)
             m.TakeDamage(1000);
         Assert.DoesNotContain("Level complete", logs);
+        Run("wait 1");
+        Assert.True(second.completed && SpawnersManager.instance.allSpawnersDone);
+        foreach (Monster m in Monsters)
+            m.TakeDamage(1000);
+        Assert.Contains("Level complete", logs);
     }
 }

@@ -102,6 +102,10 @@ public class MenuTests : GameTest
         Assert.Equal(0.6333f, Find<Scrollbar>("Career/Guns").value, 3);
         Assert.Equal("ShopIntro", Voice("PlayerVoice").clip.name);
         Assert.True(FuseSDK.ZoneHasRewarded(MyFuse.AndroidRewarded));
+        // A boost begun while the menu shows is counted down from the next refresh (a purchase).
+        GameManager.instance.lastRewardedAdWatched = Time.time;
+        Run("click Shop/Grenade/Buy");
+        Assert.Equal("30:00", TextAt("Career/BoostTime"));
         NoExceptions();
     }
 

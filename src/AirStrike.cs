@@ -43,7 +43,7 @@ public class AirStrike : MonoBehaviour
 		int i=0;
 		while(i<qte)
 		{
-			GameObject bomb = Instantiate(PREFAB_Bomb.gameObject,jetImage.position,Quaternion.identity) as GameObject;
+			GameObject bomb = Instantiate(PREFAB_Bomb.gameObject,jetImage.position,Quaternion.identity);
 			// Overrides the prefab's monster damage so each strike sets its own bomb strength. A
 			// Grenade explodes in its own Start, and that runs after this line.
 			bomb.GetComponent<Grenade>().damageToMonster = bombsDamage;

@@ -80,7 +80,7 @@ public class CareerMenuUI : MonoBehaviour
     {
 
         // With 125 seconds left the label reads "02:05".
-        float secondsLeft = GameManager.instance.lastRewardedAdWatched + 1800 - Time.time;;
+        float secondsLeft = GameManager.instance.lastRewardedAdWatched + 1800 - Time.time;
         while(secondsLeft >0)
         {
             txtBoostTime.text = string.Format("{0}:{1}" , ((int) (secondsLeft/60)).ToString("00"), ((int)secondsLeft%60).ToString("00"));

@@ -70,7 +70,7 @@ public class DropsManager : MonoBehaviour
             Debug.LogError("itemToDrop is null.");
             return;
         }
-        GameObject dropedItem = (GameObject)Instantiate(itemToDrop.gameObject, pos, Quaternion.identity);
+        GameObject dropedItem = Instantiate(itemToDrop.gameObject, pos, Quaternion.identity);
 
         dropedItem.GetComponent<DroppedItem>().duration = duration;
 
@@ -83,7 +83,7 @@ public class DropsManager : MonoBehaviour
 
         // An empty consumable or shield list throws here.
         GameObject item = consumableList[Random.Range(0, consumableList.Length)];
-        GameObject dropedItem = (GameObject)Instantiate(item, pos, Quaternion.identity);
+        GameObject dropedItem = Instantiate(item, pos, Quaternion.identity);
 
         dropedItem.GetComponent<DroppedItem>().duration = duration;
 
@@ -102,7 +102,7 @@ public class DropsManager : MonoBehaviour
             return;
         }
 
-        DroppedGun dropedItem = (Instantiate(PREFAB_droppedGun, pos, Quaternion.identity) as GameObject).GetComponent<DroppedGun>();
+        DroppedGun dropedItem = Instantiate(PREFAB_droppedGun, pos, Quaternion.identity).GetComponent<DroppedGun>();
         dropedItem.gun = gunToDrop;
         dropedItem.duration = duration;
         dropedItem.transform.SetParent(ContainersManager.TempObjects);
@@ -113,7 +113,7 @@ public class DropsManager : MonoBehaviour
         Debug.Log("Dropping a Shield");
 
         GameObject item = shieldsList[Random.Range(0, shieldsList.Length)];
-        GameObject dropedItem = (GameObject)Instantiate(item, pos, Quaternion.identity);
+        GameObject dropedItem = Instantiate(item, pos, Quaternion.identity);
 
         dropedItem.GetComponent<DroppedItem>().duration = duration;
 

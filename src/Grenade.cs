@@ -25,7 +25,7 @@ public class Grenade : MonoBehaviour
 		Instantiate(PREFAB_ExplosionFX,transform.position,Quaternion.Euler(new Vector3(0,0,Random.value*360)));
 		// Requires at least one entry in impacts, because Random.Range(0, 0) would index an empty
 		// array.
-		GameObject impact = Instantiate(impacts[Random.Range(0,impacts.Length)],transform.position,Quaternion.Euler(new Vector3(0,0,Random.value*360))) as GameObject;
+		GameObject impact = Instantiate(impacts[Random.Range(0,impacts.Length)],transform.position,Quaternion.Euler(new Vector3(0,0,Random.value*360)));
 		// Impact marks are moved under the shared temp container so they outlive this object.
 		impact.transform.SetParent(ContainersManager.TempObjects);
 		Collider2D[] cols = Physics2D.OverlapCircleAll(transform.position,damageRadius,damageLayer);

@@ -18,9 +18,8 @@ public class InAppUI : MonoBehaviour
 
     private void refresh()
     {
-        bool isReady = false;
         // The button is enabled only when the rewarded zone has an ad ready.
-        isReady = FuseSDK.ZoneHasRewarded(MyFuse.AndroidRewarded);
+        bool isReady = FuseSDK.ZoneHasRewarded(MyFuse.AndroidRewarded);
         rewardButton.interactable = isReady;
         if(isReady)
         {

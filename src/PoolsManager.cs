@@ -104,7 +104,7 @@ public class PoolsManager : MonoBehaviour
     /// </summary>
     GameObject poolInstantiate(Pool pool)
     {
-        GameObject newObject = GameObject.Instantiate(pool.pooledPrefab) as GameObject;
+        GameObject newObject = GameObject.Instantiate(pool.pooledPrefab);
         newObject.transform.SetParent(pool.parent);
         // Inactive means available: FindInactiveObj treats any inactive object as free.
         newObject.SetActive(false);
@@ -145,8 +145,7 @@ public class PoolsManager : MonoBehaviour
             return null;
         }		
 
-        GameObject newObject = null;
-        newObject = poolInstantiate(pool);
+        GameObject newObject = poolInstantiate(pool);
 
         // Growth is permanent; the pool never shrinks.
         pool.objects.Add(newObject);
@@ -172,7 +171,7 @@ public class PoolsManager : MonoBehaviour
         {
             Debug.LogWarning ("Tryed to Spawn the prefab " + prefab.name + " from the PoolsManager but it is not pooled.");
             // Unpooled prefabs are instantiated normally; DeSpawn would only deactivate them.
-            return GameObject.Instantiate(prefab, pos, rot) as GameObject;
+            return GameObject.Instantiate(prefab, pos, rot);
         }
 
         //Get the pool for this prefab

@@ -68,8 +68,8 @@ public class ResultsUI : MonoBehaviour
     {
         StopAllCoroutines();
         // Cash is doubled while less than 1800 seconds have passed since the last rewarded ad.
-        float tempFloat = GameManager.instance.lastRewardedAdWatched + 1800f - Time.time;
-        if (tempFloat > 0)
+        float secondsLeft = GameManager.instance.lastRewardedAdWatched + 1800f - Time.time;
+        if (secondsLeft > 0)
         {
             _cashEarned *= 2;
         }

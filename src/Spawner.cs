@@ -57,7 +57,7 @@ public class Spawner : MonoBehaviour
 
         for (int i = qte; i > 0; i--)
         {
-            GameObject newMonster = (GameObject)Instantiate(PREFAB_Monster, getRandomBoundPosition(), Quaternion.identity);
+            GameObject newMonster = Instantiate(PREFAB_Monster, getRandomBoundPosition(), Quaternion.identity);
             newMonster.transform.SetParent(ContainersManager.Monsters);
             // Changes only the new instance's health; the prefab is untouched.
             newMonster.GetComponent<MonsterHealth>().maxHealth *= lifeMultiplier;
